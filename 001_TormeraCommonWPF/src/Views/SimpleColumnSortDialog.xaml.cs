@@ -1,0 +1,60 @@
+using System.ComponentModel;
+using System.Windows;
+using Tormera.Common.Gui;
+
+namespace Tormera.Common.WPF.Views
+{
+	public partial class SimpleColumnSortDialog : Window, IDialog
+	{
+		public SimpleColumnSortDialog()
+		{
+			InitializeComponent();
+		}
+
+		/// <summary>
+		/// Interface handlers attach directly to the window's events, so cancelling Closing stops
+		/// the close.
+		/// </summary>
+		event CancelEventHandler IDialog.Closing
+		{
+			add { Closing += value; }
+			remove { Closing -= value; }
+		}
+
+		event System.EventHandler IDialog.Closed
+		{
+			add { Closed += value; }
+			remove { Closed -= value; }
+		}
+
+		void IDialog.Show() => Show();
+
+		bool? IDialog.ShowDialog() => ShowDialog();
+
+		/// <summary>
+		/// Setting this closes the dialog, and it is only valid when the dialog was opened with
+		/// ShowDialog.
+		/// </summary>
+		bool? IDialog.DialogResult
+		{
+			get => DialogResult;
+			set => DialogResult = value;
+		}
+
+		void IDialog.Hide() => Hide();
+
+		void IDialog.Close() => Close();
+
+		object IDialog.DataContext
+		{
+			get => DataContext;
+			set => DataContext = value;
+		}
+
+		Window IDialog.Owner
+		{
+			get => Owner;
+			set => Owner = value;
+		}
+	}
+}

@@ -1,0 +1,48 @@
+using System;
+using System.Globalization;
+using System.Windows.Data;
+using Tormera.Common.Localization;
+
+namespace Tormera.Common.Converters
+{
+    public class EnumLocalizationConverter<TEnum> : IValueConverter where TEnum : struct, Enum
+    {
+        private readonly EnumLocalizer<TEnum> _localizer;
+
+        public EnumLocalizationConverter(EnumLocalizer<TEnum> localizer)
+        {
+            _localizer = localizer;
+        }
+
+        /// <summary>
+        /// The value must be a boxed TEnum. Any other type throws InvalidCastException.
+        /// </summary>
+        public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            if (value == null) 
+                return null;
+
+            var @enum = (TEnum)value;
+            return _localizer.GetLocalName(@enum);
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+        {
+            if (value == null)
+                return null;
+
+            var localName = (string) value;
+            // This parses the member name, not the localized name. Text that does not parse
+            // becomes default(TEnum) instead of failing.
+            return Enum.TryParse<TEnum>(localName, out var @enum) ? @enum : default(TEnum);
+        }
+        
+        /// <summary>
+        /// Convert returns whatever the localizer gives, cast to string.
+        /// </summary>
+        public string ToLocalizedString(object value)
+        {
+            return (string)Convert(value, typeof(string), null, System.Globalization.CultureInfo.CurrentCulture);
+        }
+    }
+}

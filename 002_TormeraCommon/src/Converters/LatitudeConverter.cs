@@ -1,0 +1,68 @@
+using System;
+using Tormera.Common.Properties;
+using System.Windows.Data;
+
+namespace Tormera.Common.Converters
+{
+    [ValueConversion(typeof (decimal), typeof (string))]
+    public class LatitudeConverter : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter,
+                              System.Globalization.CultureInfo culture)
+        {
+            // Despite the declared decimal type, the value must be a boxed double. A decimal
+            // throws InvalidCastException.
+            double val = (double) value;
+
+            // Zero counts as north. Values outside ±90 show Resources.Unknown.
+            if (val <= 90d && val >= 0)
+            {
+                return string.Format(System.Globalization.CultureInfo.CurrentCulture, "{0:N6} N", val);
+            }
+            else if (val >= -90d && val < 0)
+            {
+                return string.Format(System.Globalization.CultureInfo.CurrentCulture, "{0:N6} S", Math.Abs(val));
+            }
+
+            return Resources.Unknown;
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+        {
+
+            var s = (string)value;
+            var isNegative = false;
+            if (!string.IsNullOrEmpty(s))
+            {
+                switch (s[s.Length - 1])
+                {
+                    case 'N':
+                        // This drops the last two characters, the space and the letter, so "12.5
+                        // N" becomes "12.5".
+                        s = s.Substring(0, s.Length - 2).Trim();
+                        break;
+                    case 'S':
+                        s = s.Substring(0, s.Length - 2).Trim();
+                        isNegative = true;
+                        break;
+                }
+                // This parses with the binding culture, but Convert formats with CurrentCulture.
+                if (double.TryParse(s, System.Globalization.NumberStyles.Any, culture, out double result))
+                {
+                    if (isNegative)
+                    {
+                        result = -result;
+                    }
+
+                    // Parsed values are clamped to ±90 instead of being rejected.
+                    if (result > 90d) result = 90d;
+                    if (result < -90d) result = -90d;
+
+                    return result;
+                }
+            }
+            // Empty or unparseable text leaves the source unchanged.
+            return System.Windows.DependencyProperty.UnsetValue;
+        }
+    }
+}

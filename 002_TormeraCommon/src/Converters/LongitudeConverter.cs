@@ -1,0 +1,67 @@
+using System;
+using Tormera.Common.Properties;
+using System.Windows;
+using System.Windows.Data;
+
+namespace Tormera.Common.Converters
+{
+    [ValueConversion(typeof (decimal), typeof (string))]
+    public class LongitudeConverter : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter,
+                              System.Globalization.CultureInfo culture)
+        {
+            // Despite the declared decimal type, the value must be a boxed double.
+            var val = (double) value;
+
+            // Zero counts as east. West uses a resource format string, so its text can be
+            // localized.
+            if (val <= 180d && val >= 0)
+            {
+                return string.Format(System.Globalization.CultureInfo.CurrentCulture, "{0:N6} E", val);
+            }
+            else if (val >= -180d && val < 0)
+            {
+                return string.Format(System.Globalization.CultureInfo.CurrentCulture, Resources.Longitude_W, Math.Abs(val));
+            }
+
+            return Resources.Unknown;
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+        {
+
+            var s = (string)value;
+            var isNegative = false;
+            if (!string.IsNullOrEmpty(s))
+            {
+                switch (s[s.Length - 1])
+                {
+                    case 'E':
+                        // This drops the space and the suffix letter before parsing.
+                        s = s.Substring(0, s.Length - 2).Trim();
+                        break;
+                    case 'W':
+                        s = s.Substring(0, s.Length - 2).Trim();
+                        isNegative = true;
+                        break;
+                }
+            if (double.TryParse(s, System.Globalization.NumberStyles.Any, culture, out double result))
+            {
+                if (isNegative)
+                {
+                    result = -result;
+                }
+
+                    // Parsed values are clamped to ±180.
+                    if (result > 180d) result = 180d;
+                    if (result < -180d) result = -180d;
+
+                    return result;
+            }
+        }
+        // Empty or unparseable text leaves the source unchanged.
+        return System.Windows.DependencyProperty.UnsetValue;
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Tormera.Common
+{
+    /// <summary>
+    /// Its single operation returns a bool result.
+    /// </summary>
+    public interface IEnhancedStream
+    {
+        bool DumpCurrentData();
+    }
+}

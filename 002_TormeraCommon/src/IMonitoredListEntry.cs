@@ -1,0 +1,10 @@
+namespace Tormera.Common
+{
+    /// <summary>
+    /// Entries expose only a read-only Text.
+    /// </summary>
+    public interface IMonitoredListEntry
+    {
+        string Text { get; }
+    }
+}
