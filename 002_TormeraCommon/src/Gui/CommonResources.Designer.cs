@@ -285,5 +285,161 @@ namespace Tormera.Common.Gui {
                 return ResourceManager.GetString("UnsupportedFormat", resourceCulture);
             }
         }
+    
+        /// <summary>
+        ///   Looks up a localized string similar to All files (*.*)|*.*.
+        /// </summary>
+        public static string AllFilesFilter {
+            get {
+                return ResourceManager.GetString("AllFilesFilter", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to The clipboard does not hold a valid license for part number {0}..
+        /// </summary>
+        public static string ClipboardLicenseInvalid {
+            get {
+                return ResourceManager.GetString("ClipboardLicenseInvalid", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Archive.
+        /// </summary>
+        public static string ConfigurationArchiveFolderDefault {
+            get {
+                return ResourceManager.GetString("ConfigurationArchiveFolderDefault", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Cancel.
+        /// </summary>
+        public static string CustomQuery_Cancel {
+            get {
+                return ResourceManager.GetString("CustomQuery_Cancel", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to No.
+        /// </summary>
+        public static string CustomQuery_No {
+            get {
+                return ResourceManager.GetString("CustomQuery_No", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to OK.
+        /// </summary>
+        public static string CustomQuery_OK {
+            get {
+                return ResourceManager.GetString("CustomQuery_OK", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Yes.
+        /// </summary>
+        public static string CustomQuery_Yes {
+            get {
+                return ResourceManager.GetString("CustomQuery_Yes", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to .
+        /// </summary>
+        public static string DataArchiveNameHandlingDefault {
+            get {
+                return ResourceManager.GetString("DataArchiveNameHandlingDefault", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Data may be lost.
+        /// </summary>
+        public static string DataMayBeLost {
+            get {
+                return ResourceManager.GetString("DataMayBeLost", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        public static System.Drawing.Bitmap fxcop_error {
+            get {
+                object obj = ResourceManager.GetObject("fxcop_error", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        public static System.Drawing.Bitmap fxcop_warning {
+            get {
+                object obj = ResourceManager.GetObject("fxcop_warning", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        public static System.Drawing.Bitmap information {
+            get {
+                object obj = ResourceManager.GetObject("information", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Invalid setting.
+        /// </summary>
+        public static string InvalidSettingCaption {
+            get {
+                return ResourceManager.GetString("InvalidSettingCaption", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Null is not a permitted value..
+        /// </summary>
+        public static string NullIsNotAPermittedValue {
+            get {
+                return ResourceManager.GetString("NullIsNotAPermittedValue", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Restoring the archive replaces the current settings. Do you want to continue?.
+        /// </summary>
+        public static string RestoringArchiveWillResultInLostData {
+            get {
+                return ResourceManager.GetString("RestoringArchiveWillResultInLostData", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to View Help.
+        /// </summary>
+        public static string ViewHelpMenuText {
+            get {
+                return ResourceManager.GetString("ViewHelpMenuText", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Show the help for this window..
+        /// </summary>
+        public static string ViewHelpMenuTooltip {
+            get {
+                return ResourceManager.GetString("ViewHelpMenuTooltip", resourceCulture);
+            }
+        }
     }
 }
