@@ -4,6 +4,7 @@ using System.Globalization;
 using System.Resources;
 using System.Windows.Forms;
 using log4net;
+using Tormera.Common.Gui;
 
 namespace Tormera.Common
 {
@@ -155,14 +156,15 @@ namespace Tormera.Common
                 {
                     logger.Debug("Found LocalizedPropertyAttribute");
 
-                    // An id taken from the attribute is used as given, without the suffix, for
-                    // both the name and the description.
-                    resourceId = ((LocalizedPropertyAttribute)attribute).Description;
+                    // An id taken from the attribute is used as given, without the suffix: Name for
+                    // the display name, Description for the description.
+                    resourceId = suffix.Length == 0 ? ((LocalizedPropertyAttribute)attribute).Name : ((LocalizedPropertyAttribute)attribute).Description;
 
                     //// ResourceManager expects an assembly qualified name, so make an assembly qualified typename.
                     //// Note that .ToString gives the fully qualified name.  
                     //// see: http://sharpdevelop.net/ForumArchive/forum_posts.aspx?postid=23045
-                    table = basePropertyDescriptor.ComponentType.Namespace + "." + ((LocalizedPropertyAttribute)attribute).Table;
+                    if (((LocalizedPropertyAttribute)attribute).Table.Length != 0)
+                        table = basePropertyDescriptor.ComponentType.Namespace + "." + ((LocalizedPropertyAttribute)attribute).Table;
                 }
             }
 

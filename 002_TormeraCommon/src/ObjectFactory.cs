@@ -23,11 +23,10 @@ namespace Tormera.Common {
         static ObjectFactory() {
             _logger = "ObjectFactory".Log();
             Container = new Container();
+            List<Assembly> tormeraAssemblies = new List<Assembly>();
             Container.Configure(a => {
                 _logger.Debug("Initializing StructureMap");
                 try {
-                    List<Assembly> tormeraAssemblies = new List<Assembly>();
-                    
                     // Registered empty and filled by the scan filter below.
                     // NetReflectorSerializationHelper reads this same list to build its type
                     // table.
@@ -76,9 +75,49 @@ namespace Tormera.Common {
                     throw;
                 }
             });                
+            // Under Mono the WPF assemblies are missing, so GetExportedTypes fails for each of our
+            // assemblies that also holds WPF types, and the scan skips that assembly whole. Its
+            // registries are added here from the types that do load.
+            Container.Configure(a => {
+                foreach (var registry in RegistriesTheScanCouldNotRead(tormeraAssemblies)) {
+                    a.AddRegistry(registry);
+                }
+            });
             // Logs the scan results and full configuration once, at info level.
             _logger.Info(Container.WhatDidIScan());
             _logger.Info(Container.WhatDoIHave());
+        }
+
+        static IEnumerable<Registry> RegistriesTheScanCouldNotRead(IEnumerable<Assembly> assemblies) {
+            foreach (var assembly in assemblies) {
+                Type[] types;
+                try {
+                    assembly.GetExportedTypes();
+                    continue;
+                } catch (ReflectionTypeLoadException e) {
+                    types = e.Types;
+                }
+
+                foreach (var type in types.Where(IsConcreteRegistry)) {
+                    Registry registry = null;
+                    try {
+                        registry = (Registry)Activator.CreateInstance(type);
+                    } catch (Exception ex) {
+                        _logger.Warn("Registry {0} cannot be created on this platform.".FormatWith(type.FullName), ex);
+                    }
+                    if (registry != null) {
+                        yield return registry;
+                    }
+                }
+            }
+        }
+
+        static bool IsConcreteRegistry(Type type) {
+            try {
+                return type != null && !type.IsAbstract && type.IsSubclassOf(typeof(Registry)) && type.GetConstructor(Type.EmptyTypes) != null;
+            } catch (TypeLoadException) {
+                return false;
+            }
         }
 
         /// <summary>

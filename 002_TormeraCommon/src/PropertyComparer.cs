@@ -23,8 +23,8 @@ namespace Tormera.Common
         /// <param name="second">Second object to compare.</param>
         public PropertyComparer(TFirst first, TSecond second)
         {
-            ArgumentNullException.ThrowIfNull(first);
-            ArgumentNullException.ThrowIfNull(second);
+            if (first == null) throw new ArgumentNullException(nameof(first));
+            if (second == null) throw new ArgumentNullException(nameof(second));
             _first = first;
             _second = second;
         }

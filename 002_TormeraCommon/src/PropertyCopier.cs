@@ -24,8 +24,8 @@ namespace Tormera.Common
         /// <param name="second">Object to copy properties to.</param>
         public PropertyCopier(TFirst first, TSecond second)
         {
-            ArgumentNullException.ThrowIfNull(first);
-            ArgumentNullException.ThrowIfNull(second);
+            if (first == null) throw new ArgumentNullException(nameof(first));
+            if (second == null) throw new ArgumentNullException(nameof(second));
             _first = first;
             _second = second;
         }

@@ -43,7 +43,7 @@ namespace Tormera.Common
             // Names starting with '[' are index segments and join without a dot. "Parent" with
             // "Child" gives "Parent.Child", with "[2]" gives "Parent[2]", and with an empty name
             // gives "Parent".
-            if (Name.Length != 0 && !Name.StartsWith('['))
+            if (Name.Length != 0 && !Name.StartsWith("[", StringComparison.Ordinal))
             {
                 sb.Append('.');
             }

@@ -38,29 +38,15 @@ namespace Tormera.Common.WPF.Behaviors
         private static void GridNameChanged(DependencyObject obj, DependencyPropertyChangedEventArgs e)
         {
             GridView gridView = obj as GridView;
-            if (gridView != null)
+            // The name prefixes the width keys, so the columns of the grid's ColumnsSource are
+            // rebuilt to take their widths under it; CreateColumns gives it to the descriptors.
+            var columnsSource = gridView == null ? null : GetColumnsSource(gridView);
+            if (columnsSource != null)
             {
-                if (e.OldValue != null)
-                {
-                    var oldSource = CollectionViewSource.GetDefaultView(e.OldValue);
-                    if (oldSource != null)
-                    {
-                        RemoveHandlers(gridView, oldSource);
-                    }
-                }
-
-                if (e.NewValue != null)
-                {
-                    var newSource = CollectionViewSource.GetDefaultView(e.NewValue);
-                    if (newSource != null)
-                    {
-                        AddHandlers(gridView, newSource);
-                        // The grid's stored ColumnOrder is applied first, then read back, so Ids
-                        // that no longer exist drop out of the stored order.
-                        CreateColumns(gridView, newSource, GetColumnOrder(gridView));
-                        UpdateColumnOrderForGridView(gridView);
-                    }
-                }
+                // The grid's stored ColumnOrder is applied first, then read back, so Ids
+                // that no longer exist drop out of the stored order.
+                CreateColumns(gridView, CollectionViewSource.GetDefaultView(columnsSource), GetColumnOrder(gridView));
+                UpdateColumnOrderForGridView(gridView);
             }
         }
 
@@ -193,10 +179,8 @@ namespace Tormera.Common.WPF.Behaviors
 
         private static void CreateColumns(GridView gridView, ICollectionView view, int[] columnOrder)
         {
-            // This throws NullReferenceException when ColumnsSource is unset, so CreateColumns
-            // needs a ColumnsSource on the grid even when it is reached through the GridName
-            // change.
             var _context = GetColumnsSource(gridView).Context;
+            var gridName = GetGridName(gridView);
             List<ColumnDescriptor> descriptionsToAdd = new List<ColumnDescriptor>(); ;
             if (columnOrder != null && columnOrder.Length != 0)
             {
@@ -226,6 +210,7 @@ namespace Tormera.Common.WPF.Behaviors
             gridView.Columns.Clear();
             foreach (ColumnDescriptor viewItem in descriptionsToAdd)
             {
+                if (gridName != null) viewItem.GridViewName = gridName;
                 var column = CreateColumn(viewItem, _context);
                 gridView.Columns.Add(column);
             }
@@ -407,7 +392,7 @@ namespace Tormera.Common.WPF.Behaviors
                     GridViewSort.SetPropertyName(result, column.SortPropertyName);
                 }
                 // Save the column width into the context whenever it changes
-                ((INotifyPropertyChanged)result).PropertyChanged += (sender, e) => { if (e.PropertyName == "ActualWidth") { if (_context != null) _context.SetValue( columnWidthKey, ((GridViewColumn)sender).ActualWidth); } };
+                ((INotifyPropertyChanged)result).PropertyChanged += (sender, e) => { if (e.PropertyName == "ActualWidth") { if (_context != null) _context.SetValue( columnWidthKey, ((GridViewColumn)sender).ActualWidth.ToString(CultureInfo.InvariantCulture)); } };
 
                 return result as GridViewColumn;
             }

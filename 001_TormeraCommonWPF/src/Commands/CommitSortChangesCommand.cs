@@ -12,22 +12,20 @@ namespace Tormera.Common.WPF.Commands
         }
 
         /// <summary>
-        /// A parameter dialog wins over the constructor dialog; DialogResult is set before Close so
-        /// the caller's ShowDialog returns true.
+        /// A parameter dialog wins over the constructor dialog. Setting DialogResult closes the
+        /// modal dialog and makes the caller's ShowDialog return true.
         /// </summary>
         protected override void ExecuteInternal(IDialog parameter)
         {
             if (parameter != null)
             {
                 parameter.DialogResult = true;
-                parameter.Close();
             }
             else
             {
                 // Reached only with a null parameter, which then needs a dialog from the
                 // constructor.
                 _dialog.DialogResult = true;
-                _dialog.Close();
             }
         }
 

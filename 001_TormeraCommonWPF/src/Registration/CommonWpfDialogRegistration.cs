@@ -1,6 +1,5 @@
 using Tormera.Common.Gui;
 using Microsoft.Extensions.Logging;
-using Tormera.Common.ViewModel;
 using Tormera.Common.Gui.ViewModel;
 using Tormera.Common.WPF.Interfaces;
 using Tormera.Common.WPF.Stubs;

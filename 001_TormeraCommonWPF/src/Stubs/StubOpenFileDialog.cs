@@ -15,6 +15,14 @@ public class StubOpenFileDialog : IOpenFileDialogShim
     private readonly Queue<Func<bool?>> _showDialogResponses = new();
 
     /// <summary>
+    /// A testing stub for the <see cref="IOpenFileDialogShim"/> window; with no queued responses every
+    /// ShowDialog call returns null.
+    /// </summary>
+    public StubOpenFileDialog()
+    {
+    }
+
+    /// <summary>
     /// A testing stub for the <see cref="IOpenFileDialogShim"/> window.
     /// </summary>
     /// <param name="showDialogResponses">The show dialog responses.</param>

@@ -16,6 +16,14 @@ public class StubSaveFileDialog : ISaveFileDialogShim
     private readonly Queue<Func<bool?>> _showDialogResponses = new();
 
     /// <summary>
+    /// A testing stub for the <see cref="ISaveFileDialogShim"/> window; with no queued responses every
+    /// ShowDialog call returns null.
+    /// </summary>
+    public StubSaveFileDialog()
+    {
+    }
+
+    /// <summary>
     /// A testing stub for the <see cref="ISaveFileDialogShim"/> window.
     /// </summary>
     /// <param name="showDialogResponses">The show dialog responses.</param>

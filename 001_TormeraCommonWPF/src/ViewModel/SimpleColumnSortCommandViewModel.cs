@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
-using Tormera.Common.ViewModel;
 using Tormera.Common.WPF.Behaviors;
 using Tormera.Common.WPF.Commands;
 
@@ -122,6 +121,11 @@ public class SimpleColumnSortCommandViewModel : NotifyPropertyChangedBase
                         index++;
                     }
                 }
+
+                // Levels the new text does not name are cleared.
+                if (index < 1) PrimarySort = GridColumnList.None.Value;
+                if (index < 2) SecondarySort = GridColumnList.None.Value;
+                if (index < 3) TertiarySort = GridColumnList.None.Value;
             }
         }
     }

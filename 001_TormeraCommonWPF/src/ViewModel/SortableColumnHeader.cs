@@ -1,4 +1,3 @@
-using Tormera.Common.ViewModel;
 
 namespace Tormera.Common.WPF.ViewModel;
 

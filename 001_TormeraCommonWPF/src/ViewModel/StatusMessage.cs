@@ -4,7 +4,6 @@ using System.Windows.Threading;
 using log4net.Core;
 using log4net.Util;
 using Microsoft.Extensions.Logging;
-using Tormera.Common.ViewModel;
 
 namespace Tormera.Common.WPF.ViewModel;
 

@@ -265,5 +265,29 @@ namespace Tormera.Common.Annotations
 		Members = 2,
 		WithMembers = Itself | Members,
 	}
+
+	/// <summary>
+	/// Indicates that the value of the marked element could never be <c>null</c>.
+	/// </summary>
+	[AttributeUsage(AttributeTargets.Method | AttributeTargets.Parameter | AttributeTargets.Property |
+		AttributeTargets.Delegate | AttributeTargets.Field)]
+	public sealed class NotNullAttribute : Attribute { }
+
+	/// <summary>
+	/// Indicates that a parameter is a path to a file or a folder within a web project.
+	/// Path can be relative or absolute, starting from web root (~).
+	/// </summary>
+	[AttributeUsage(AttributeTargets.Parameter)]
+	public class PathReferenceAttribute : Attribute
+	{
+		public PathReferenceAttribute() { }
+
+		public PathReferenceAttribute([PathReference] string basePath)
+		{
+			BasePath = basePath;
+		}
+
+		public string BasePath { get; private set; }
+	}
 }
 // ReSharper restore CheckNamespace

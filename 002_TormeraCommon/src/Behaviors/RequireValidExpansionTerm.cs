@@ -16,7 +16,7 @@ namespace Tormera.Common.Behaviors
             // Values that are not strings are not checked by this rule.
             if (value is not string stringValue)
             {
-                return null;
+                return ValidationResult.ValidResult;
             }
 
             // Only the counts are compared, not order or nesting: "}{" passes and "{a}}" fails.

@@ -11,3 +11,13 @@ namespace Tormera.Common.Commands
         string ToolTip { get; }
     }
 }
+
+namespace Tormera.Common.Commands
+{
+    /// <summary>
+    /// A typed command that also carries its own label and tooltip.
+    /// </summary>
+    public interface IWpfUiCommand<T> : IWpfUiCommand, IWpfCommand<T>
+    {
+    }
+}

@@ -86,10 +86,6 @@ namespace Tormera.Common.Commands
             {
                 _logger.Error(ex);
             }
-            finally
-            {
-                _archiveNotification?.RestoreComplete();
-            }
         }
 
         public override string Text => Properties.Resources.RestoreSettingArchive_Text;

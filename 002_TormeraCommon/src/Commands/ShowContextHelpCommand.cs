@@ -1,3 +1,4 @@
+using Tormera.Common.Gui;
 using Tormera.Common.Help;
 
 namespace Tormera.Common.Commands

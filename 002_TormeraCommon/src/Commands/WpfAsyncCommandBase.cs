@@ -12,7 +12,7 @@ namespace Tormera.Common.Commands
     /// Counts running executions and, unless AllowMultipleExecution is set, reports itself disabled
     /// while any are running.
     /// </summary>
-    public abstract class WpfAsyncCommandBase<T> : IWpfAsyncCommand<T>
+    public abstract class WpfAsyncCommandBase<T> : IWpfAsyncCommand<T>, ICommand
     {
         private int _currentlyExecuting;
         private readonly ILog _logger;

@@ -91,7 +91,8 @@ namespace Tormera.Common.Conditions
                 using (var crypto = new CryptoStream(memoryStream, encryptionAlgorithm.CreateDecryptor(), CryptoStreamMode.Read))
                 {
                     decryptedBytes = new byte[bytesEncrypted.Length];
-                    crypto.ReadExactly(decryptedBytes, 0, bytesEncrypted.Length);
+                    for (int read = 0, n; read < decryptedBytes.Length; read += n)
+                        if ((n = crypto.Read(decryptedBytes, read, decryptedBytes.Length - read)) == 0) throw new EndOfStreamException();
                 }
             }
             catch(FormatException)

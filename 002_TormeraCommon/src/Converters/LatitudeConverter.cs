@@ -37,12 +37,12 @@ namespace Tormera.Common.Converters
                 switch (s[s.Length - 1])
                 {
                     case 'N':
-                        // This drops the last two characters, the space and the letter, so "12.5
-                        // N" becomes "12.5".
-                        s = s.Substring(0, s.Length - 2).Trim();
+                        // This drops the letter and any space before it, so "12.5 N" and "12.5N"
+                        // become "12.5".
+                        s = s.Substring(0, s.Length - 1).Trim();
                         break;
                     case 'S':
-                        s = s.Substring(0, s.Length - 2).Trim();
+                        s = s.Substring(0, s.Length - 1).Trim();
                         isNegative = true;
                         break;
                 }

@@ -52,22 +52,26 @@ namespace Tormera.Common.Converters
     public class LengthConverterParameter : ConverterParameterBase
     {
         /// <summary>
-        /// These fields and LengthOptions are never assigned here, so they stay null.
+        /// Lengths are stored in millimetres: a foot is 304.8 mm (5/1524 ft per mm), a metre 1000 mm.
         /// </summary>
-        public static readonly LengthConverterParameter Feet;
-        public static readonly LengthConverterParameter TenthsOfFeet;
-        public static readonly LengthConverterParameter Millimeters;
-        public static readonly LengthConverterParameter Meters;
-        public static readonly LengthConverterParameter TenthsOfMeters;
-        public static readonly LengthConverterParameter FeetWithUnits;
-        public static readonly LengthConverterParameter MetersWithUnits;
+        public static readonly LengthConverterParameter Feet = new(5, 1524, "Feet", 1);
+        public static readonly LengthConverterParameter TenthsOfFeet = new(50, 1524, "TenthsOfFeet", 0);
+        public static readonly LengthConverterParameter Millimeters = new(1, 1, "Millimeters", 0);
+        public static readonly LengthConverterParameter Meters = new(1, 1000, "Meters", 2);
+        public static readonly LengthConverterParameter TenthsOfMeters = new(1, 100, "TenthsOfMeters", 0);
+        public static readonly LengthConverterParameter FeetWithUnits = new(5, 1524, "Feet", () => "{0:F1} ft");
+        public static readonly LengthConverterParameter MetersWithUnits = new(1, 1000, "Meters", () => "{0:F2} m");
 
         /// <summary>
         /// This is the list of unit choices, kept separately from the static length scales.
         /// </summary>
-        public static readonly List<ApplicationUnitConverterParameter> LengthOptions;
+        public static readonly List<ApplicationUnitConverterParameter> LengthOptions = new()
+        {
+            new ApplicationUnitConverterParameter(nameof(Feet), "FEET", Feet, FeetWithUnits),
+            new ApplicationUnitConverterParameter(nameof(Meters), "METERS", Meters, MetersWithUnits),
+        };
 
-        public static ApplicationUnitConverterParameter ApplicationDefaults { get; set; }
+        public static ApplicationUnitConverterParameter ApplicationDefaults { get; set; } = LengthOptions[0];
 
         internal LengthConverterParameter(int numerator, int denominator, string name, int decimalPlacesInConvertedString) : base(numerator, denominator, name, decimalPlacesInConvertedString)
         {

@@ -38,11 +38,11 @@ namespace Tormera.Common.Converters
                 switch (s[s.Length - 1])
                 {
                     case 'E':
-                        // This drops the space and the suffix letter before parsing.
-                        s = s.Substring(0, s.Length - 2).Trim();
+                        // This drops the suffix letter and any space before it before parsing.
+                        s = s.Substring(0, s.Length - 1).Trim();
                         break;
                     case 'W':
-                        s = s.Substring(0, s.Length - 2).Trim();
+                        s = s.Substring(0, s.Length - 1).Trim();
                         isNegative = true;
                         break;
                 }

@@ -1,7 +1,7 @@
-using Tormera.Core.Converters;
 using log4net;
 using System;
 using System.Globalization;
+using System.Windows.Data;
 
 namespace Tormera.Common.Converters
 {

@@ -1,6 +1,5 @@
 using System;
 using log4net;
-using Tormera.Core.Converters;
 using System.Windows;
 using System.Windows.Input;
 

@@ -18,19 +18,22 @@ namespace Tormera.Common.Converters
         /// </summary>
         public static readonly SpeedConverterParameter MilesPerHour         = new(2684, 1200, "MilesPerHour", 0);
         public static readonly SpeedConverterParameter TenthsOfMilesPerHour = new(26840, 1200, "TenthsOfMilesPerHour", 1);
-        public static readonly SpeedConverterParameter KilometersPerHour    = new(720, 1200, "KilometersPerHour", 0);
+        public static readonly SpeedConverterParameter KilometersPerHour    = new(4320, 1200, "KilometersPerHour", 0);
         /// <summary>
         /// The WithUnits variants supply a format function instead of a decimal count, so the unit
         /// suffix is added to the formatted text.
         /// </summary>
         public static readonly SpeedConverterParameter MilesPerHourWithUnits      = new(2684, 1200, "MilesPerHour", () => "{0:F0} mph");
-        public static readonly SpeedConverterParameter KilometersPerHourWithUnits = new(720, 1200, "KilometersPerHour", () => "{0:F0} kph");
+        public static readonly SpeedConverterParameter KilometersPerHourWithUnits = new(4320, 1200, "KilometersPerHour", () => "{0:F0} kph");
 
         /// <summary>
-        /// Only the WithUnits variants are offered as user choices, so the chosen setting always
-        /// shows its unit.
+        /// Each user choice pairs a unit without and with its suffix; the key is the SpeedUnit name.
         /// </summary>
-        public static readonly List<ApplicationUnitConverterParameter> SpeedOptions = new() { MilesPerHourWithUnits, KilometersPerHourWithUnits };
+        public static readonly List<ApplicationUnitConverterParameter> SpeedOptions = new()
+        {
+            new ApplicationUnitConverterParameter(nameof(MilesPerHour), "MPH", MilesPerHour, MilesPerHourWithUnits),
+            new ApplicationUnitConverterParameter(nameof(KilometersPerHour), "KPH", KilometersPerHour, KilometersPerHourWithUnits),
+        };
         
         internal SpeedConverterParameter(int numerator, int denominator, string name, int decimalPlacesInConvertedString) : base(numerator, denominator, name, decimalPlacesInConvertedString) 
         {
@@ -52,6 +55,6 @@ namespace Tormera.Common.Converters
         /// <summary>
         /// This static setter is shared by every caller in the process.
         /// </summary>
-        public static ApplicationUnitConverterParameter ApplicationDefaults { get; set; }
+        public static ApplicationUnitConverterParameter ApplicationDefaults { get; set; } = SpeedOptions[0];
     }
 }

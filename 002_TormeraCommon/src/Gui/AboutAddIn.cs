@@ -12,7 +12,7 @@ namespace Tormera.Common.Gui
 
         public AboutAddIn(AboutPanelViewModel viewModel)
         {
-            SetName(Properties.Resources.SystemLogCaption);
+            SetName(Common.Properties.Resources.About);
             SetVersionFromObject(this);
             _viewModel = viewModel;
         }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
 using log4net;
@@ -123,6 +124,10 @@ namespace Tormera.Common.Gui
             doubleListNaming.Model.RightListChanged -= Model_RightListChanged;
             textFolderWithBrowse.OnFolderChanged -= textFolderWithBrowse_OnFolderChanged;
             radioOverwrite.CheckedChanged -= NamingOptionCheckedChanged;
+
+            // Components of an earlier chain go back to the available list first.
+            foreach (IMonitoredListEntry selected in new ArrayList(doubleListNaming.Model.RightList))
+                doubleListNaming.Model.MoveItemToLeftList(selected);
 
             outerHandler = null;
             INestedNameHandler current = handler as INestedNameHandler;

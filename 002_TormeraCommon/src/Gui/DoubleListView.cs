@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using Tormera.FilterDatabase;
 using log4net;
 
 namespace Tormera.Common.Gui

@@ -16,7 +16,7 @@ namespace Tormera.Common.Gui
     {
         private readonly DualProgressWithCancelViewModel _progressWithCancelViewModel;
         private readonly ICondition _disableExclusiveOperations;
-        private readonly ICondition _invalidChannel = new SimpleCondition();
+        private readonly ICondition _invalidChannel = new SimpleCondition(false);
 
         public InteractiveTaskBase RunningTask { get; private set; }
 

@@ -59,7 +59,7 @@ namespace Tormera.Common.Gui
                 // Ampersand access-key markers become the WPF underscore form, so "&File" is
                 // stored as "_File". The value must not be null.
                 _myCaption = value.Replace('&', '_');
-                if (value.Contains('&')) _logger.Debug($"The caption {value} (for the menu item with key {Id}) contains an ampersand. WPF menus should use the underscore instead.");
+                if (value.Contains("&")) _logger.Debug($"The caption {value} (for the menu item with key {Id}) contains an ampersand. WPF menus should use the underscore instead.");
             }
         }
 

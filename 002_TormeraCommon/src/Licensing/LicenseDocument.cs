@@ -43,7 +43,7 @@ namespace Tormera.Common.Licensing
 				{
 					_document.WriteContentTo(textWriter);
 					textWriter.Flush();
-					var hashValue = Convert.ToBase64String(SHA256.HashData(rawBytes.ToArray()));
+					var hashValue = Convert.ToBase64String(SHA256.Create().ComputeHash(rawBytes.ToArray()));
 					return string.Equals(signature, hashValue, StringComparison.Ordinal);
 				}
 			}
@@ -51,8 +51,8 @@ namespace Tormera.Common.Licensing
 
 		public void PopulateLicenseDetails(ILicenseManagerInternal licenseManager)
 		{
-			PopulateLicenseConditions(licenseManager);
 			PopulateLicenseProperties(licenseManager);
+			PopulateLicenseConditions(licenseManager);
 		}
 
 		private void PopulateLicenseConditions(ILicenseManagerInternal licenseManager)

@@ -8,6 +8,7 @@ using System.Text;
 using System.Windows.Forms;
 using log4net;
 using log4net.Core;
+using Tormera.Common.Gui;
 using Tormera.Common.Properties;
 
 namespace Tormera.Common.Licensing

@@ -93,7 +93,7 @@ namespace Tormera.Common.Licensing
 					}
 					if (!proceedCondition.Value)
 					{
-						_licenseManager.PerformValidation((s, f) =>
+						(proceedCondition as ICanValidate)?.PerformValidation((s, f) =>
 						                                  	{
 						                                  		labelProblem.Text = f.Message;
 						                                  		return false;

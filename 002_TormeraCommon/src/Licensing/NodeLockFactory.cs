@@ -3,7 +3,6 @@ using System.Globalization;
 using System.Text;
 using System.Xml;
 using Tormera.Common.Conditions;
-using Tormera.Common.Util;
 using StructureMap;
 
 namespace Tormera.Common.Licensing
@@ -31,7 +30,7 @@ namespace Tormera.Common.Licensing
             // idea is to make it difficult to obtain the nodelock number from one box and apply it to another.
             var building = string.Join("_", "Tormera", Environment.MachineName, Environment.UserDomainName);
 
-            var stage1 = System.Security.Cryptography.SHA256.HashData(Encoding.ASCII.GetBytes(building));
+            var stage1 = System.Security.Cryptography.SHA256.Create().ComputeHash(Encoding.ASCII.GetBytes(building));
 
             // Convert to display format as a series of uppercase hexadecimal strings.
             // NOTE: for the moment, we are going to keep the key short, as the user will have

@@ -12,9 +12,9 @@ namespace Tormera.Common.NameHandling
     public class DateNameHandler : NestedNameHandlerBase
     {
         /// <summary>
-        /// Uses 12-hour "hh" without an AM/PM marker, so 01:30 and 13:30 format the same.
+        /// Uses 24-hour "HH", so 01:30 and 13:30 give different names.
         /// </summary>
-        public const string MonthDayHourMinute = "{0,2:MM}{0,2:dd}{0,2:hh}{0,2:mm}";
+        public const string MonthDayHourMinute = "{0,2:MM}{0,2:dd}{0,2:HH}{0,2:mm}";
         public const string YearOnly = "{0,4:yyyy}";
         public const string MonthNumericAndText = "{0,2:MM} {0:MMMM}";
 

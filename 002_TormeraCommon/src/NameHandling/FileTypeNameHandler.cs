@@ -1,4 +1,5 @@
 using Exortech.NetReflector;
+using Tormera.Common.Gui;
 using Tormera.Common.Localization;
 
 namespace Tormera.Common.NameHandling

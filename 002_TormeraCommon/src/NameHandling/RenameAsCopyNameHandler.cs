@@ -38,14 +38,8 @@ namespace Tormera.Common.NameHandling
             // Requires an inner handler; without one this throws.
             string proposed = InnerHandler.FileName( parameters );
             if( _fileUtil.Exists( proposed ) ) { 
-                // A period in a directory name also counts here, so "a.b\c" splits into "a" and
-                // ".b\c".
-                int period  = proposed.LastIndexOf('.');
-                if( period < 0 ) { period = proposed.Length; }
-                string ext  = proposed.Substring( period, proposed.Length - period );
-                string name = proposed.Substring( 0, proposed.Length - ext.Length );
-
-                proposed = _fileUtil.GetUniquePath( name, ext );
+                // Only the leaf name's extension is split off, so "a.b\c" stays whole.
+                proposed = _fileUtil.GetUniquePath( proposed );
             }
             return proposed;
         }

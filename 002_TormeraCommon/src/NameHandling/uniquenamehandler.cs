@@ -31,13 +31,8 @@ namespace Tormera.Common.NameHandling
             // Requires an inner handler; with none this throws.
             string proposed = InnerHandler.FileName( parameters );
             if( _fileUtility.Exists( proposed ) ) {
-                // With no period, the whole name is the stem and the extension is empty.
-                int dot = proposed.LastIndexOf('.');
-                if( dot < 0 ) { dot = proposed.Length; }
-                string name = proposed.Substring( 0, dot );
-                string ext  = proposed.Substring( dot );
-
-                proposed = _fileUtility.GetUniquePath( name, ext );
+                // Only the leaf name's extension is split off; with none, the suffix is empty.
+                proposed = _fileUtility.GetUniquePath( proposed );
             }
             return proposed;
         }

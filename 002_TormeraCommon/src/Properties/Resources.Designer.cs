@@ -97,6 +97,24 @@ namespace Tormera.Common.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to Archive Data.
+        /// </summary>
+        public static string DataArchiveTabLabel {
+            get {
+                return ResourceManager.GetString("DataArchiveTabLabel", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to System.
+        /// </summary>
+        public static string SystemUnitSettingsTabCaption {
+            get {
+                return ResourceManager.GetString("SystemUnitSettingsTabCaption", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Archive.
         /// </summary>
         public static string ArchiveSettingsTabCaption {

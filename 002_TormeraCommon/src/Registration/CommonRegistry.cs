@@ -102,14 +102,13 @@ public class CommonRegistry : Registry
 
         For<ILocalizedMessageProvider>().Use<LocalizedMessageProvider>();
 
-        // A single shared progress view model is named "MainProgress" so that the task runner and
-        // FrontEndViewModel both report to the same instance.
-        For<DualProgressWithCancelViewModel>().Add<DualProgressWithCancelViewModel>().Singleton()
-            .SelectConstructor(() => new DualProgressWithCancelViewModel()).Named("MainProgress");
+        // The progress view models carry WPF types (Visibility), which load only on Windows; Mono
+        // cannot even compile a method that names them, so they are registered in their own method.
+        if (RuntimeInformation.IsOSPlatform(OSPlatform.Windows))
+        {
+            RegisterProgressViewModels();
+        }
         For<IShowCustomQueryCommand>().Use<ShowCustomQueryCommand>();
-
-        For<IExclusiveCommunicationTaskRunner>().ContainerScoped().Use<ExclusiveCommunicationTaskRunner>()
-            .Ctor<DualProgressWithCancelViewModel>().IsNamedInstance("MainProgress");
 
         // The SQLite property service needs the "Properties" session factory, registered
         // elsewhere. Its initializers run under a cross-process mutex on creation.
@@ -132,9 +131,6 @@ public class CommonRegistry : Registry
         ForSingletonOf<IDialogService>().Use<DialogService>()
             .OnCreation((c, i) => RegisterKnownDialogs(c, i));
 
-        ForSingletonOf<FrontEndViewModel>().Use<FrontEndViewModel>()
-            .Ctor<DualProgressWithCancelViewModel>().IsNamedInstance("MainProgress");
-
         ForSingletonOf<GuiAddInSubjectWpfShim>();
         For<IStreamHelper>().Use<StreamHelper>();
         ForSingletonOf<IImportNotifier>().Use<ImportNotifier>();
@@ -143,6 +139,19 @@ public class CommonRegistry : Registry
         For<IFileSystem>().Use<FileSystem>();
 
         ForSingletonOf<IApplicationSignalSource>().Use<ApplicationSignalSource>();
+    }
+
+    private void RegisterProgressViewModels()
+    {
+        // A single shared progress view model is named "MainProgress" so that the task runner and
+        // FrontEndViewModel both report to the same instance.
+        For<DualProgressWithCancelViewModel>().Add<DualProgressWithCancelViewModel>().Singleton()
+            .SelectConstructor(() => new DualProgressWithCancelViewModel()).Named("MainProgress");
+        For<IExclusiveCommunicationTaskRunner>().ContainerScoped().Use<ExclusiveCommunicationTaskRunner>()
+            .Ctor<DualProgressWithCancelViewModel>().IsNamedInstance("MainProgress");
+
+        ForSingletonOf<FrontEndViewModel>().Use<FrontEndViewModel>()
+            .Ctor<DualProgressWithCancelViewModel>().IsNamedInstance("MainProgress");
     }
 
     /// <summary>

@@ -1,7 +1,6 @@
 using System.Reflection;
 using Tormera.Core;
 using NHibernate;
-using Tormera.Core.Helpers;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,6 +1,6 @@
 using System;
 using System.Globalization;
-using Tormera.Common.Properties;
+using Tormera.Common.Gui;
 
 namespace Tormera.Common.Services
 {

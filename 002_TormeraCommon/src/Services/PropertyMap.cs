@@ -1,6 +1,5 @@
 using NHibernate.Mapping.ByCode;
 using NHibernate.Mapping.ByCode.Conformist;
-using Tormera.Common.Extensions;
 
 namespace Tormera.Common.Services
 {

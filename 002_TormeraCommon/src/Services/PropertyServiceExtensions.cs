@@ -1,6 +1,5 @@
 using log4net;
 using StructureMap;
-using Tormera.Common.Extensions;
 
 namespace Tormera.Common.Services
 {
@@ -12,7 +11,7 @@ namespace Tormera.Common.Services
         /// Runs every registered initializer; one failing is logged and skipped so later
         /// initializers still seed their defaults.
         /// </summary>
-        public static void CallPropertyInitializers(this IPropertyService service, IContext context)
+        public static void CallPropertyInitializers(this IPropertyService service, StructureMap.IContext context)
         {
             var initializers = context.GetAllInstances<IPropertyInitializer>();
             foreach (var initializer in initializers)
@@ -34,7 +33,7 @@ namespace Tormera.Common.Services
         /// Intended after CallPropertyInitializers, so consumers read seeded values; failures are
         /// logged per consumer and do not stop the rest.
         /// </summary>
-        public static void CallPostInitializationProcessing(this IPropertyService service, IContext context)
+        public static void CallPostInitializationProcessing(this IPropertyService service, StructureMap.IContext context)
         {
             var initializers = context.GetAllInstances<IInitializeFromPropertyService>();
             foreach (var initializer in initializers)

@@ -5,7 +5,6 @@ using System.Linq;
 using log4net;
 using NHibernate;
 using NHibernate.Exceptions;
-using Tormera.Common.Extensions;
 using Tormera.Common.Properties;
 
 namespace Tormera.Common.Services

@@ -1,4 +1,3 @@
-using Common.DataQuery;
 using log4net.Core;
 using Tormera.Common.WPF.ViewModel;
 

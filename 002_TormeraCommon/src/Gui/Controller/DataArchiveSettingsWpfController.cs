@@ -40,7 +40,7 @@ namespace Tormera.Common.Gui.Controller
             {
                 switch (args.PropertyName)
                 {
-                    case "NameHandler":
+                    case nameof(DataArchiveSettingsWpfViewModel.NameHander):
                         SaveUpdatedNameDetails();
                         break;
                     case nameof(DataArchiveSettingsWpfViewModel.FilesOlderThan):

@@ -40,10 +40,10 @@ namespace Tormera.Common.Gui.SystemLog
                 {
                     case StatusLevel.Warning:
                         return CommonResources.fxcop_warning;
-                    // Error and Failure share one icon, and any other level shows the information
+                    // Error and FatalError share one icon, and any other level shows the information
                     // icon.
                     case StatusLevel.Error:
-                    case StatusLevel.Failure:
+                    case StatusLevel.FatalError:
                         return CommonResources.fxcop_error;
                     default:
                         return CommonResources.information;

@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.IO;
-using Tormera.Common.Model;
 
 namespace Tormera.Common.Gui.ViewModel
 {

@@ -182,7 +182,7 @@ namespace Tormera.Common.Gui.ViewModel
             vm.SelectedItemsText = String.Join(",",
                 from s in vm.SelectedItems
                 let wrapper = s.Item?.ToString()
-                select string.IsNullOrEmpty(wrapper) ? string.Empty : Resources.ResourceManager.GetString(wrapper, CultureInfo.CurrentCulture));
+                select string.IsNullOrEmpty(wrapper) ? string.Empty : Resources.ResourceManager.GetString(wrapper, CultureInfo.CurrentCulture) ?? wrapper);
         }
 
         public static void CountSelectedItems(ICheckedComboBoxViewModel vm)

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Input;
 using Tormera.Common.Commands;
-using Tormera.Common.Model;
 
 namespace Tormera.Common.Gui.ViewModel
 {

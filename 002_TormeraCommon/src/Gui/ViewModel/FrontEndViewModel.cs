@@ -3,7 +3,6 @@ using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Controls;
 using Tormera.Common.Commands;
-using Tormera.Common.Gui.Windows;
 
 namespace Tormera.Common.Gui.ViewModel
 {

@@ -96,6 +96,9 @@ namespace Tormera.Common.Gui.ViewModel
         private void NavigateToHistoricalEntry(int index)
         {
             string previousLocation = _history[index];
+            // An entry equal to the current location (A, B, A) navigates nowhere, so no old
+            // location is pushed onto the history.
+            bool alreadyCurrent = string.Equals(previousLocation, CurrentLocation, StringComparison.OrdinalIgnoreCase);
             // Only PendingLocation changes here. CurrentLocation is left for whoever shows the
             // pending location.
             PendingLocation = previousLocation;
@@ -104,9 +107,9 @@ namespace Tormera.Common.Gui.ViewModel
             // no longer exists if they have a user story which involves surfing.
             if (string.Equals(PendingLocation, CurrentLocation, StringComparison.OrdinalIgnoreCase))
             {
-                // Drops index + 2 entries from the front. For index 1, entries 0 to 2 go, so
-                // History must hold at least three entries.
-                _history.RemoveRange(0, index + 2);
+                // Drops the entries up to and including the chosen one, plus the location just
+                // left when the navigation pushed it to the front.
+                _history.RemoveRange(0, alreadyCurrent ? index + 1 : index + 2);
             }
         }
     }

@@ -1,3 +1,4 @@
+using System;
 namespace Tormera.Common.Gui.ViewModel
 {
     /// <summary>

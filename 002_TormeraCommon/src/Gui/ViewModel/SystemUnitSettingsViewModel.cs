@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using Tormera.Common.Conversion;
 using Tormera.Common.Converters;
@@ -47,13 +48,9 @@ namespace Tormera.Common.Gui.ViewModel
                     _propertyService.SetValue("Length", value);
                     
                     // The converter key is matched against the enum name, case-sensitively here;
-                    // with no match the first option is used. Both the Common and the Core
-                    // converter defaults are kept in step.
+                    // with no match the first option is used.
                     LengthConverterParameter.ApplicationDefaults = LengthConverterParameter.LengthOptions
                         .FirstOrDefault(p => p.Key == _length.ToString()) ?? LengthConverterParameter.LengthOptions.First();
-
-                    Core.Converters.LengthConverterParameter.ApplicationDefaults = Core.Converters.LengthConverterParameter.LengthOptions
-                        .FirstOrDefault(p => p.Key == _length.ToString()) ?? Core.Converters.LengthConverterParameter.LengthOptions.First();
                 }
             }
         }
@@ -69,9 +66,6 @@ namespace Tormera.Common.Gui.ViewModel
                     
                     SpeedConverterParameter.ApplicationDefaults = SpeedConverterParameter.SpeedOptions
                         .FirstOrDefault(p => p.Key == _speed.ToString()) ?? SpeedConverterParameter.SpeedOptions.First();
-
-                    Core.Converters.SpeedConverterParameter.ApplicationDefaults = Core.Converters.SpeedConverterParameter.SpeedOptions
-                        .FirstOrDefault(p => p.Key == _speed.ToString()) ?? Core.Converters.SpeedConverterParameter.SpeedOptions.First();
                 }
             }
         }
@@ -88,15 +82,15 @@ namespace Tormera.Common.Gui.ViewModel
 
                     // Weight matching ignores case, unlike length and speed, and it sets both the
                     // net and the gross defaults.
-                    Core.Converters.WeightConverterParameter.ApplicationDefaults =
-                        Core.Converters.WeightConverterParameter.WeightOptions.FirstOrDefault(p =>
+                    WeightConverterParameter.ApplicationDefaults =
+                        WeightConverterParameter.WeightOptions.FirstOrDefault(p =>
                             string.Equals(p.Key, speedUnitString, StringComparison.OrdinalIgnoreCase)) ??
-                        Core.Converters.WeightConverterParameter.WeightOptions.First();
+                        WeightConverterParameter.WeightOptions.First();
 
-                    Core.Converters.WeightConverterParameter.ApplicationGrossDefaults =
-                        Core.Converters.WeightConverterParameter.GrossWeightOptions.FirstOrDefault(p =>
+                    WeightConverterParameter.ApplicationGrossDefaults =
+                        WeightConverterParameter.GrossWeightOptions.FirstOrDefault(p =>
                             string.Equals(p.Key, speedUnitString, StringComparison.OrdinalIgnoreCase)) ??
-                        Core.Converters.WeightConverterParameter.GrossWeightOptions.First();
+                        WeightConverterParameter.GrossWeightOptions.First();
                 }
             }
         }

@@ -1,0 +1,11 @@
+using System.Windows.Controls;
+
+namespace Tormera.Common.Gui.View;
+
+public partial class ToolDetailView : UserControl
+{
+  public ToolDetailView()
+  {
+    InitializeComponent();
+  }
+}
