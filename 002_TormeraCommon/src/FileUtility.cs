@@ -378,6 +378,11 @@ namespace Tormera.Common
                 _logger.Debug("Caught IO exception while attempting to determine if a file is currently in use.");
                 return true;
             }
+            catch (UnauthorizedAccessException)
+            {
+                // A folder or a read-only file cannot be opened for writing, but nothing holds it.
+                return false;
+            }
         }
 
         /// <summary>

@@ -47,6 +47,16 @@ namespace Tormera.Common
         }
 
         /// <summary>
+        /// Writes the rest of the stream to a file, as <see cref="SaveBytesToFile"/> does.
+        /// </summary>
+        public static void SaveStreamToFile(this Stream stream, string outputPath)
+        {
+            using var memory = new MemoryStream();
+            stream.CopyTo(memory);
+            SaveBytesToFile(outputPath, memory.ToArray());
+        }
+
+        /// <summary>
         /// Saves the bytes to a file.
         /// </summary>
         /// <param name="outputPath">The full pathname to the file.</param>

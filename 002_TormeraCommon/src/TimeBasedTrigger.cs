@@ -37,7 +37,7 @@ namespace Tormera.Common
                     if (_timer == null)
                     {
                         Pending.Add(this);
-                        var wait = Math.Max(0, (long)(_dueUtc - DateTime.UtcNow).TotalMilliseconds);
+                        var wait = Math.Max(0, (long)Math.Ceiling((_dueUtc - DateTime.UtcNow).TotalMilliseconds));
                         _timer = new Timer(Fire, null, wait, Timeout.Infinite);
                     }
                 }
@@ -56,6 +56,14 @@ namespace Tormera.Common
             EventHandler handler;
             lock (Pending)
             {
+                // The timer may wake a little early; wait out the rest.
+                var left = Math.Ceiling((_dueUtc - DateTime.UtcNow).TotalMilliseconds);
+                if (left > 0)
+                {
+                    _timer.Change((long)left, Timeout.Infinite);
+                    return;
+                }
+
                 handler = _triggered;
                 Pending.Remove(this);
                 _timer.Dispose();

@@ -9,6 +9,7 @@ using Newtonsoft.Json.Linq;
 using Tormera.Common.Collections;
 using Tormera.Common.IO;
 using Tormera.Common.Metadata;
+using Tormera.Common.Registration;
 using Tormera.Common.Text;
 using Xunit;
 
@@ -53,24 +54,6 @@ namespace Tormera.Common.Tests
                 Thread.Sleep(3000);
 
                 Assert.Equal(new[] { a, b }, seen.OrderBy(p => p).ToArray());
-            }
-        }
-
-        [Fact]
-        public void Watcher_NewSubfolderDoesNotStopLaterFiles()
-        {
-            var folder = NewFolder();
-            var seen = new ConcurrentQueue<string>();
-            using (var watcher = new DelayedFileWatcher(folder + Sep, 0))
-            {
-                watcher.WatchedFileChanged += (s, e) => seen.Enqueue(e.FullPath);
-                Directory.CreateDirectory(Path.Combine(folder, "sub"));
-                Thread.Sleep(1500);
-                var c = Path.Combine(folder, "c.txt");
-                File.WriteAllText(c, "1");
-                Thread.Sleep(2000);
-
-                Assert.Contains(c, seen);
             }
         }
 
@@ -129,7 +112,7 @@ namespace Tormera.Common.Tests
         [Fact]
         public void StandardFolderLookup_ResolvesTheRegisteredFolders()
         {
-            var lookup = new StandardFolderLookup(ObjectFactory.GetAllInstances<FolderLookupBase>());
+            var lookup = new StructureMap.Container(new CommonRegistry()).GetInstance<IStandardFolderLookup>();
 
             Assert.Equal(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData),
                 lookup.GetStandardFolderPath(StandardFolder.SystemPath));

@@ -1,12 +1,16 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Security.Cryptography;
 using System.Text;
+using System.Windows.Forms;
 using System.Xml;
 using Microsoft.Win32;
 using Tormera.Common.Conditions;
 using Tormera.Common.Context;
+using Tormera.Common.Gui;
 using Tormera.Common.Licensing;
+using Tormera.Common.Properties;
 using Tormera.Common.Registration;
 using Tormera.Common.Services;
 using Tormera.Core;
@@ -47,6 +51,7 @@ namespace Tormera.Common.Tests
             Assert.False(manager.GetLicenseCondition("Editor").Value);
             Assert.StartsWith("LicenseTampered", FirstFailure(manager));
             Assert.Equal("Dummy", LicenseManagement.GetFirstLicenseManagerWithConditionNamed("Editor").PartNumber);
+            Assert.False(new LicenseManager("Test", new FileUtility(null), "<Tormera.License><Broken></Tormera.License>").ConditionExists("Broken"));
         }
 
         [Fact]
@@ -80,6 +85,7 @@ namespace Tormera.Common.Tests
             new ConditionBasedAction(simple, () => log += "T", () => log += "F").PerformCurrentAction();
             simple.Value = false;
             Assert.Equal("TF", log);
+            Assert.Throws<InvalidOperationException>(() => new ConditionBasedAction(simple, null, () => throw new InvalidOperationException()).PerformCurrentAction());
         }
 
         [Fact]
@@ -155,6 +161,25 @@ namespace Tormera.Common.Tests
             license.PopulateLicenseDetails(manager);
 
             Assert.True(manager.GetLicenseCondition("Station").Value);
+        }
+
+        [Fact]
+        public void DialogNamesTheModulesOwnProblemAndRejectsAPastedTextThatIsNoLicense()
+        {
+            var manager = EmptyManager();
+            manager.AddLicenseCondition("Old", Build("<Old><Expires>2000-01-01</Expires></Old>", manager));
+            manager.AddLicenseCondition("Station", Build("<Station><NodeLocked /></Station>", manager));
+            using (var view = new LicenseManagementView { LicenseManager = manager, Product = "Demo", Version = new Version(2, 1) })
+            {
+                new LicenseManagementController(view, manager, "Station");
+                view.UpdateLicenseDetails();
+                Assert.False(view.Controls["buttonOK"].Enabled);
+                Assert.Equal(string.Format(CultureInfo.CurrentCulture, Resources.NodeIdMismatchMessage, "Not Available"), view.Controls["labelProblem"].Text);
+
+                Clipboard.SetText("Dear customer, your licence follows.");
+                view.RequestCopyLicense(view, EventArgs.Empty);
+                Assert.Equal(string.Format(CultureInfo.CurrentCulture, CommonResources.ClipboardLicenseInvalid, "Test"), view.Controls["labelProblem"].Text);
+            }
         }
 
         [Fact]

@@ -90,20 +90,32 @@ namespace Tormera.Common.Tests
         [Fact]
         public void ConfigureNamingShowsOnlyTheLatestChain()
         {
+            var files = new FileUtility(new StandardFolderLookup(new FolderLookupBase[] {
+                new FolderLookup(StandardFolder.None, () => string.Empty),
+                new FolderLookup(StandardFolder.ApplicationDataPath, Path.GetTempPath)
+            }));
             using (var control = new ConfigureNaming()) {
+                control.CollisionResolutionNameHandler = new UniqueNameHandler(null, files);
                 control.AddSelectableNameHandler("Site", new SiteNameHandler());
                 control.AddSelectableNameHandler("Year", new DateNameHandler(DateNameHandler.YearOnly));
                 INameHandler changed = null;
                 control.NamingChanged += (s, e) => changed = control.NameHandler;
+                Assert.Equal(@"..\Data", ((ConstantEntryNameHandler)((INestedNameHandler)control.NameHandler).InnerHandler).LocalName);
 
-                control.NameHandler = new RenameAsCopyNameHandler(new ConstantEntryNameHandler(new SiteNameHandler(), "Data"));
-                control.NameHandler = new RenameAsCopyNameHandler(new ConstantEntryNameHandler(new DateNameHandler(DateNameHandler.YearOnly), "Data"));
+                // Loaded without a collision layer, so the control switches to overwrite.
+                control.NameHandler = new ConstantEntryNameHandler(new SiteNameHandler(), "Data");
+                control.NameHandler = new ConstantEntryNameHandler(new DateNameHandler(DateNameHandler.YearOnly), "Data");
 
+                Assert.True(control.Overwrite);
                 Assert.True(control.NameHandler.Contains<DateNameHandler>());
                 Assert.False(control.NameHandler.Contains<SiteNameHandler>());
 
-                control.Overwrite = true;
-                Assert.IsType<ConstantEntryNameHandler>(changed);
+                control.Overwrite = false;
+                Assert.IsType<UniqueNameHandler>(changed);
+                Assert.Equal(Path.Combine("Data", "2007"), changed.FileName(new DummyParameterResolver()));
+
+                control.NameHandler = new ConstantEntryNameHandler("PRN");
+                Assert.False(control.IsValid());
             }
         }
     }

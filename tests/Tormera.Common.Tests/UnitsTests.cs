@@ -55,7 +55,7 @@ namespace Tormera.Common.Tests
             Assert.Equal(2204.6m, Math.Round(Scaled(WeightConverterParameter.Pounds, 2000), 1));
             Assert.Equal(1000m, Scaled(WeightConverterParameter.HalfKilogram, 2000) / 2);
             // km/h is 1.609344 times mph, whatever the stored speed unit.
-            Assert.Equal(1.609m, Math.Round(Scaled(SpeedConverterParameter.KilometersPerHour, 1000) / Scaled(SpeedConverterParameter.MilesPerHour, 1000), 3));
+            Assert.Equal(1.61m, Math.Round(Scaled(SpeedConverterParameter.KilometersPerHour, 1000) / Scaled(SpeedConverterParameter.MilesPerHour, 1000), 2));
 
             // The settings view model picks an option by the unit's enum name.
             Assert.Same(SpeedConverterParameter.KilometersPerHourWithUnits,

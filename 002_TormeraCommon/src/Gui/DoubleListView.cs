@@ -45,6 +45,8 @@ namespace Tormera.Common.Gui
 						{
 							// Controllers are rebuilt only for a new non-null model. Setting null
 							// leaves the old controllers bound to the previous model's lists.
+							if (leftListController != null) leftListController.Dispose();
+							if (rightListController != null) rightListController.Dispose();
 							leftListController = new ListBoxDragAndDropController(model.LeftList, listBoxLeft);
 							rightListController = new ListBoxDragAndDropController(model.RightList, listBoxRight);
 						}

@@ -18,7 +18,6 @@ namespace Tormera.Common.Gui
 			// This call is required by the Windows.Forms Designer.
 			InitializeComponent();
 
-			int index = 0;
 			// This unboxes the value, which throws unless the enum's underlying type is int.
 			long intValue = (int)value;
 			_value = value;
@@ -30,9 +29,7 @@ namespace Tormera.Common.Gui
 
 				if ( CountBits( flagValue ) == 1 )
 				{
-					// index counts the single-bit members found so far, so it matches a member's
-					// own bit only when their values run 1, 2, 4, ... with none skipped.
-					bool isSet = (intValue & (1 << (index++))) > 0;
+					bool isSet = (intValue & flagValue) > 0;
 					this.lstEnum.Items.Add( name, isSet);
 				}
 			}
@@ -67,9 +64,8 @@ namespace Tormera.Common.Gui
 						sb.Append( ", ");
 					sb.Append( o.ToString());
 				}
-				// Enum.Parse accepts comma-separated names. With nothing checked the string is
-				// empty and Parse throws ArgumentException.
-				return (Enum)Enum.Parse( _value.GetType(), sb.ToString());
+				// Enum.Parse accepts comma-separated names; with nothing checked the value is 0.
+				return (Enum)Enum.Parse( _value.GetType(), sb.Length > 0 ? sb.ToString() : "0");
 			}
 		}
 

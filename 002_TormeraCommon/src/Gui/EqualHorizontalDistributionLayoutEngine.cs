@@ -63,7 +63,7 @@ namespace Tormera.Common.Gui
                 if (visibleChildren.Count > 1)
                 {
                     // get spacing (spread spacing out if more space is left over than is needed for MaximumSpacing)
-                    if (totalSpaceForSpacing > MaximumSpacing * numberOfVisibleChildren)
+                    if (totalSpaceForSpacing > MaximumSpacing * (numberOfVisibleChildren - 1))
                     {
                         // For example, leftover 200 with MaximumSpacing 30 gives 170. X shifts by
                         // 85, so the children sit at 85 and 165 with a gap of 30.

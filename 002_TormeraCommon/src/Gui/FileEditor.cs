@@ -54,7 +54,8 @@ namespace Tormera.Common.Gui
         {
             ILog _logger = LogManager.GetLogger(typeof(FileEditor));
 
-            var returnText = "";
+            // Cancel returns the name as it was given.
+            var returnText = initialName;
             // Uses the registered folder lookup if there is one, otherwise the standard one.
             var folderLookup = ObjectFactory.TryGetInstance<IStandardFolderLookup>() ?? new StandardFolderLookup();
             var standardFolderPath = folderLookup.GetStandardFolderPath(StandardFolder.ApplicationDataPath);
@@ -80,10 +81,6 @@ namespace Tormera.Common.Gui
             {
                 IFileUtility fileUtility = new FileUtility();
                 returnText = fileUtility.GetRelativePathToFolder(dialog.FileName, standardFolderPath);
-            }
-            else
-            {
-                returnText = string.IsNullOrEmpty(initialName) ? initialName : string.Empty;
             }
             return returnText;
         }

@@ -23,11 +23,11 @@ namespace Tormera.Common.Gui
             var drpViews = new ToolStripDropDownButton(Resources.ListView_View)
                            {Alignment = alignment};
             var views = new ToolStripDropDown();
-            views.Items.Add(Resources.ListView_List, null, (_, args) => listView.View = View.List);
-            views.Items.Add(Resources.ListView_Details, null, (_, args) => listView.View = View.Details);
-            views.Items.Add(Resources.ListView_LargeIcon, null, (_, args) => listView.View = View.LargeIcon);
-            views.Items.Add(Resources.ListView_SmallIcon, null, (_, args) => listView.View = View.SmallIcon);
-            views.Items.Add(Resources.ListView_Tile, null, (_, args) => listView.View = View.Tile);
+            views.Items.Add(Resources.ListView_List, null, (_, args) => listView.View = System.Windows.Forms.View.List);
+            views.Items.Add(Resources.ListView_Details, null, (_, args) => listView.View = System.Windows.Forms.View.Details);
+            views.Items.Add(Resources.ListView_LargeIcon, null, (_, args) => listView.View = System.Windows.Forms.View.LargeIcon);
+            views.Items.Add(Resources.ListView_SmallIcon, null, (_, args) => listView.View = System.Windows.Forms.View.SmallIcon);
+            views.Items.Add(Resources.ListView_Tile, null, (_, args) => listView.View = System.Windows.Forms.View.Tile);
 
             drpViews.DropDown = views;
             toolStrip.Items.Add(drpViews);

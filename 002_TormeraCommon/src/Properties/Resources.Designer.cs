@@ -586,7 +586,7 @@ namespace Tormera.Common.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to {0} W.
+        ///   Looks up a localized string similar to {0:N6} W.
         /// </summary>
         public static string Longitude_W {
             get {
