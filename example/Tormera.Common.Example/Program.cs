@@ -21,6 +21,8 @@ namespace Tormera.Common.Example
                 return 2;
             }
 
+            // CommonStartup moves the current directory to the application folder.
+            var file = Path.GetFullPath(args[2]);
             var module = args.Length > 3 ? args[3] : null;
             ConsoleHelper.CommonStartup(AppDomain.CurrentDomain, ApplicationName, module, out var canRun);
             if (!canRun.Value)
@@ -37,12 +39,12 @@ namespace Tormera.Common.Example
 
             // The site and station would come from the data file; the example gives fixed ones.
             var parameters = new SimpleMemoryContext();
-            parameters.SetValue("File", args[2]);
+            parameters.SetValue("File", file);
             parameters.SetValue("DeviceId1", "500");
             parameters.SetValue("DeviceId2", "000");
-            parameters.SetValue("DateStarted", File.GetLastWriteTime(args[2]));
+            parameters.SetValue("DateStarted", File.GetLastWriteTime(file));
             var naming = NetReflectorSerializationHelper.Deserialize<INameHandler>(properties.GetValue<string>("Archive.Naming"));
-            Console.WriteLine("Archive name for {0}: {1}", args[2], naming.FileName(parameters));
+            Console.WriteLine("Archive name for {0}: {1}", file, naming.FileName(parameters));
             return 0;
         }
     }
