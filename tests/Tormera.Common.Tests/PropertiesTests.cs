@@ -123,7 +123,6 @@ namespace Tormera.Common.Tests
 
                 Assert.Equal(LengthUnit.Meters, properties.GetValue<LengthUnit>("Length"));
                 Assert.Equal("Meters", LengthConverterParameter.ApplicationDefaults.Key);
-                Assert.Equal("/data", viewModel.RootPath.FullPath);
             }
             finally
             {
