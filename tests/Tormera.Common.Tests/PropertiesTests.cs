@@ -22,7 +22,10 @@ namespace Tormera.Common.Tests
     /// </summary>
     public class PropertiesTestRegistry : PropertiesRegistry
     {
-        public static readonly string DataFolder = Path.Combine(Path.GetTempPath(), "tormera-properties-tests-" + Process.GetCurrentProcess().Id);
+        // Kept when already set, so the command-line program started by a test (which scans this
+        // assembly too) uses the test's folder.
+        public static readonly string DataFolder = Environment.GetEnvironmentVariable("TORMERA_DATA")
+            ?? Path.Combine(Path.GetTempPath(), "tormera-properties-tests-" + Process.GetCurrentProcess().Id);
 
         public PropertiesTestRegistry()
         {
