@@ -11,6 +11,7 @@ using NHibernate.Tool.hbm2ddl;
 using StructureMap;
 using Tormera.Common.Licensing;
 using Tormera.Common.Services;
+using TormeraCommandLine;
 
 namespace Tormera.Common.Example
 {
@@ -46,28 +47,5 @@ namespace Tormera.Common.Example
             new SchemaUpdate(configuration).Execute(false, true);
             return configuration.BuildSessionFactory();
         }
-    }
-
-    /// <summary>
-    /// NHibernate has no driver for Mono's Mono.Data.Sqlite (Debian libmono-sqlite4.0-cil); this one
-    /// loads it by name from the GAC, with the settings of NHibernate's SQLite20Driver.
-    /// </summary>
-    public class MonoSqliteDriver : ReflectionBasedDriver
-    {
-        public MonoSqliteDriver()
-            : base("Mono.Data.Sqlite",
-                "Mono.Data.Sqlite, Version=4.0.0.0, Culture=neutral, PublicKeyToken=0738eb9f132ed756",
-                "Mono.Data.Sqlite.SqliteConnection",
-                "Mono.Data.Sqlite.SqliteCommand")
-        {
-        }
-
-        public override bool UseNamedPrefixInSql => true;
-        public override bool UseNamedPrefixInParameter => true;
-        public override string NamedPrefix => "@";
-        public override bool SupportsMultipleOpenReaders => false;
-        public override bool SupportsMultipleQueries => true;
-        public override bool SupportsNullEnlistment => false;
-        public override bool HasDelayedDistributedTransactionCompletion => true;
     }
 }
