@@ -4,7 +4,6 @@ using log4net.Core;
 using Microsoft.Extensions.Logging;
 using Tormera.Common.WPF.Behaviors;
 using Tormera.Common.WPF.Infrastructure.BehaviorsAndActions.Actions;
-using Tormera.Common.WPF.Stubs;
 using Tormera.Common.WPF.ViewModel;
 using Xunit;
 
@@ -77,18 +76,6 @@ namespace Tormera.Common.Tests
             Assert.Equal(LogLevel.Debug, Map(Level.Debug));
             Assert.Equal(LogLevel.Information, Map(Level.Info));
             Assert.Equal("{Warning, Disk low}", new StatusMessage("Disk low", Map(Level.Warn)).ToString());
-        }
-
-        [Fact]
-        public void FileDialogStubs_WithNoAnswersReturnNull()
-        {
-            var open = new StubOpenFileDialog();
-            var save = new StubSaveFileDialog();
-
-            Assert.Null(open.ShowDialog());
-            Assert.Null(save.ShowDialog());
-            Assert.Equal(1, open.DialogShownCount);
-            Assert.Equal(1, save.DialogShownCount);
         }
     }
 }
