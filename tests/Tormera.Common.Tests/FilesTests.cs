@@ -40,7 +40,8 @@ namespace Tormera.Common.Tests
         {
             var folder = NewFolder();
             var seen = new ConcurrentQueue<string>();
-            using (var watcher = new DelayedFileWatcher(folder + Sep, 1))
+            // A 2 s quiet time: nothing is due yet when the test looks 1 s after writing.
+            using (var watcher = new DelayedFileWatcher(folder + Sep, 2))
             {
                 watcher.WatchedFileChanged += (s, e) => seen.Enqueue(e.FullPath);
                 var a = Path.Combine(folder, "a.txt");
@@ -51,7 +52,7 @@ namespace Tormera.Common.Tests
                 File.AppendAllText(a, "2");
                 Thread.Sleep(500);
                 Assert.Empty(seen);
-                Thread.Sleep(3000);
+                Thread.Sleep(4500);
 
                 Assert.Equal(new[] { a, b }, seen.OrderBy(p => p).ToArray());
             }
