@@ -90,8 +90,9 @@ namespace Tormera.Common
                 throw new ArgumentNullException("relativeToFolder", Properties.Resources.RelativePathNull);
             }
 
-            // The folder argument does not have a trailing slash.
-            if (!relativeToFolder.EndsWith(DirectorySeparatorCharacterAsString, StringComparison.Ordinal))
+            // The folder argument does not have a trailing slash; an empty folder stays empty, so the
+            // path comes back unchanged.
+            if (relativeToFolder.Length > 0 && !relativeToFolder.EndsWith(DirectorySeparatorCharacterAsString, StringComparison.Ordinal))
                 relativeToFolder += DirectorySeparatorCharacterAsString;
 
             // The trailing separator makes GetRelativePathInternal treat the argument as a folder

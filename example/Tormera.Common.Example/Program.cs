@@ -23,6 +23,12 @@ namespace Tormera.Common.Example
 
             // CommonStartup moves the current directory to the application folder.
             var file = Path.GetFullPath(args[2]);
+            if (!File.Exists(file))
+            {
+                Console.Error.WriteLine("file not found: {0}", file);
+                return 2;
+            }
+
             var module = args.Length > 3 ? args[3] : null;
             ConsoleHelper.CommonStartup(AppDomain.CurrentDomain, ApplicationName, module, out var canRun);
             if (!canRun.Value)

@@ -122,6 +122,8 @@ namespace Tormera.Common.Tests
             var viewModel = new SystemUnitSettingsViewModel(properties, lookup);
             try
             {
+                // The root folder is kept as the full path, relative to no folder.
+                Assert.Equal("/data", viewModel.RootPath.FullPath);
                 viewModel.Length = LengthUnit.Meters;
 
                 Assert.Equal(LengthUnit.Meters, properties.GetValue<LengthUnit>("Length"));

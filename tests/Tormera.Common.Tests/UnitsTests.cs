@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Globalization;
 using System.Linq;
+using System.Resources;
 using Tormera.Common.Conversion;
 using Tormera.Common.Converters;
 using Tormera.Common.Gui;
@@ -69,6 +70,8 @@ namespace Tormera.Common.Tests
         public void EnumsAndPropertyGridAreShownLocalized()
         {
             Assert.Equal("Per vehicle", new EnumLocalizer<DataFileType>(CommonResources.ResourceManager).GetLocalName(DataFileType.PerVehicle));
+            var sides = new EnumLocalizer<Sides>(new ResourceManager("Tormera.Common.Tests.UnitsTestSettingsText", typeof(UnitsTests).Assembly));
+            Assert.Equal("Left side, Top", sides.GetLocalName(Sides.Left | Sides.Top));
             Assert.Equal("Fatal error", TypeDescriptor.GetConverter(typeof(StatusLevel)).ConvertToString(StatusLevel.FatalError));
 
             var baudRate = TypeDescriptor.GetProperties(new UnitsTestSettings())["BaudRate"];
@@ -129,6 +132,13 @@ namespace Tormera.Common.Tests
         public int BaudRate { get; set; } = 9600;
 
         public StatusLevel Level { get; set; } = StatusLevel.FatalError;
+    }
+
+    [Flags]
+    public enum Sides
+    {
+        Left = 1,
+        Top = 2
     }
 
     public class UnitsTestSettingsControl : ISettingsControl

@@ -134,6 +134,10 @@ namespace Tormera.Common.Tests
             navigator.CurrentLocation = "Elsewhere";
             help.Show();
             Assert.Equal("app.chm#1", shown);
+            shown = null;
+            navigator.CurrentLocation = null;
+            help.Show();
+            Assert.Equal("app.chm#1", shown);
         }
 
         [Fact]

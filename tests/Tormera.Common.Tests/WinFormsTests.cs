@@ -36,7 +36,8 @@ namespace Tormera.Common.Tests
 
         private static void Drop(ListBox target, IMonitoredList source, IMonitoredListEntry entry)
         {
-            var data = new DataObject(new ListMoveDataObject(source, entry));
+            // Mono hands the drop handler the dragged object itself, not wrapped in a DataObject.
+            var data = new ListMoveDataObject(source, entry);
             typeof(Control).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance)
                 .Invoke(target, new object[] { new DragEventArgs(data, 0, 1, 1, DragDropEffects.Move, DragDropEffects.Move) });
         }

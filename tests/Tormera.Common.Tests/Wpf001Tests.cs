@@ -36,6 +36,11 @@ namespace Tormera.Common.Tests
             var header = (SortableColumnHeader)columns[2].Header;
             Assert.Equal(ColumnSortDirection.Ascending, header.SortDirection);
             Assert.Equal(2, header.SortOrder);
+
+            // A column dropped from the new order loses its arrow and position.
+            gridSortManager.ItemSortOrder = "B:Descending";
+            Assert.Equal(ColumnSortDirection.None, header.SortDirection);
+            Assert.Equal(-1, header.SortOrder);
         }
 
         [Fact]
@@ -48,6 +53,23 @@ namespace Tormera.Common.Tests
             Assert.Equal("D:Descending", dialog.CurrentSortOrder);
             Assert.Same(GridColumnList.None.Value, dialog.SecondarySort);
             Assert.Same(GridColumnList.None.Value, dialog.TertiarySort);
+        }
+
+        [Fact]
+        public void SortString_NamesOnlyTheLevelsTheDialogOffers()
+        {
+            var columns = Columns();
+            string Sorted(System.Action<SimpleColumnSortCommandViewModel> change)
+            {
+                var dialog = new SimpleColumnSortCommandViewModel(columns, "A:Ascending,B:Ascending,C:Descending");
+                change(dialog);
+                return new GridSortManager(columns) { ItemSortOrder = dialog.CurrentSortOrder }.ItemSortOrder;
+            }
+
+            Assert.Equal("", Sorted(d => d.PrimarySort = GridColumnList.None.Value));
+            Assert.Equal("A:Ascending", Sorted(d => d.SecondarySort = GridColumnList.None.Value));
+            Assert.Equal("C:Ascending,B:Ascending", Sorted(d => d.PrimarySort = columns[2]));
+            Assert.Equal("A:Ascending,C:Ascending", Sorted(d => d.SecondarySort = columns[2]));
         }
 
         [Fact]

@@ -39,9 +39,9 @@ namespace Tormera.Common.WPF.Behaviors
             set
             {
                 var oldValue = ItemSortOrder;
-                // Clears the list without resetting the headers, so columns dropped from the new
-                // order keep their old arrow and position.
-                CurrentSortDetails.Clear();
+                // Resets the headers too, so columns dropped from the new order lose their arrow
+                // and position.
+                ClearCurrentSort();
                 var itemsAndDirs = (value ?? string.Empty).Split(new[] {','}, StringSplitOptions.RemoveEmptyEntries);
                 foreach (var itemAndDirection in itemsAndDirs)
                 {

@@ -165,14 +165,15 @@ public class SimpleColumnSortCommandViewModel : NotifyPropertyChangedBase
         // entry.
         var sortOrder = $"{PrimarySort.SortPropertyName}:{PrimarySortDirection}";
 
-        if (SecondarySort != null && SecondarySort != GridColumnList.None.Value)
+        // As in the parser, a level counts only when the level above names a column.
+        if (PrimarySort != GridColumnList.None.Value && SecondarySort != null && SecondarySort != GridColumnList.None.Value)
         {
             sortOrder += $",{SecondarySort.SortPropertyName}:{SecondarySortDirection}";
-        }
 
-        if (TertiarySort != null && TertiarySort != GridColumnList.None.Value)
-        {
-            sortOrder += $",{TertiarySort.SortPropertyName}:{TertiarySortDirection}";
+            if (TertiarySort != null && TertiarySort != GridColumnList.None.Value)
+            {
+                sortOrder += $",{TertiarySort.SortPropertyName}:{TertiarySortDirection}";
+            }
         }
 
         // The comparison ignores case to avoid raising a change notice when only the casing
@@ -217,6 +218,12 @@ public class SimpleColumnSortCommandViewModel : NotifyPropertyChangedBase
                     && SecondarySortOptions.All(s => s.Value != SecondarySort))
                 {
                     SecondarySort = GridColumnList.None.Value;
+                }
+                else
+                {
+                    // The secondary stays, so the tertiary options are rebuilt here from the new
+                    // options.
+                    TertiarySortOptions = new(SecondarySortOptions.Select(s => s.Value).Where(p => p != _secondarySort), true);
                 }
             }
         }
@@ -271,9 +278,16 @@ public class SimpleColumnSortCommandViewModel : NotifyPropertyChangedBase
     public GridColumnList TertiarySortOptions
     {
         get => _tertiarySortOptions;
-        // Unlike the secondary options, setting these does not clear a tertiary that is no longer
-        // offered.
-        set => SetField(ref _tertiarySortOptions, value);
+        set
+        {
+            // As for the secondary, a tertiary that is no longer offered is reset to None.
+            if (SetField(ref _tertiarySortOptions, value)
+                && TertiarySort != GridColumnList.None.Value
+                && TertiarySortOptions.All(s => s.Value != TertiarySort))
+            {
+                TertiarySort = GridColumnList.None.Value;
+            }
+        }
     }
 
     /// <summary>Gets a value indicating whether tertiary sort is enabled.</summary>

@@ -53,8 +53,12 @@ namespace Tormera.Common.Gui
         public object GetData(System.Type format)
         {
             _logger.DebugFormat("GetData(type {0})", format.FullName);
-            // A request by Type returns the entry, not this wrapper, when the requested type is
-            // IMonitoredListEntry or implements it; every other type throws.
+            // A request for this type returns this wrapper, as the string overload does; one for
+            // IMonitoredListEntry or a type implementing it returns the entry; every other type throws.
+            if (GetType() == format)
+            {
+                return this;
+            }
             if (typeof (IMonitoredListEntry).IsAssignableFrom(format))
             {
                 return _entry;

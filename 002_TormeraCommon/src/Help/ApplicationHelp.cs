@@ -46,9 +46,10 @@ namespace Tormera.Common.Help
         /// </summary>
         public void Show()
         {
-            // Without a Navigator, or with no match for the location, the default topic is used.
+            // Without a Navigator or a location (before the first navigation), or with no match for
+            // the location, the default topic is used.
             string? topicId = null;
-            if (Navigator != null)
+            if (Navigator?.CurrentLocation != null)
             {
                 topicId = GetTopicIdForLocation(Navigator.CurrentLocation);
             }

@@ -88,7 +88,7 @@ namespace Tormera.Common.Localization
 
             // Combined flags with no resource of their own are built from the names of their set
             // single-bit flags.
-            if( _isFlag && (value.Equals( default( TEnum ) ) == false
+            if( _isFlag && !IsSingleFlag( value ) && (value.Equals( default( TEnum ) ) == false
                 && string.IsNullOrEmpty( localName )) ) {
                 var selected = new List<string>();
                 var values = Enum.GetValues( typeof( TEnum ));
