@@ -30,7 +30,7 @@ namespace TormeraCommandLine
             if (string.Equals(args[0], "migrate-settings-from", StringComparison.OrdinalIgnoreCase))
             {
                 // Every property of the old folder's store is written into the current one.
-                var oldProperties = new SqLitePropertyService(PropertiesRegistry.BuildSessionFactory(Path.Combine(args[1], "Settings.db"))).ToList();
+                var oldProperties = new SqLitePropertyService(SettingsDatabase.BuildSessionFactory(Path.Combine(args[1], "Settings.db"))).ToList();
                 var properties = ObjectFactory.GetInstance<IPropertyService>();
                 foreach (var property in oldProperties)
                 {

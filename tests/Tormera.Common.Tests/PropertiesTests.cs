@@ -45,7 +45,7 @@ namespace Tormera.Common.Tests
             Properties.SetValue("Test.Flag", true);
             Properties.SetValue("Test.Text", "hello");
 
-            var reopened = new SqLitePropertyService(PropertiesRegistry.BuildSessionFactory(Path.Combine(PropertiesTestRegistry.DataFolder, "Settings.db")));
+            var reopened = new SqLitePropertyService(SettingsDatabase.BuildSessionFactory(Path.Combine(PropertiesTestRegistry.DataFolder, "Settings.db")));
 
             Assert.Equal(LengthUnit.Meters, reopened.GetValue<LengthUnit>("Test.Unit"));
             Assert.Equal(42, reopened.GetValue<int>("Test.Count"));
