@@ -27,6 +27,8 @@ namespace Tormera.Common.Tests
             Assert.Equal(3048m, length.Parse("10 ft"));
             Assert.Equal(2500m, length.Parse("2.5 m"));
             Assert.Equal("10.0 ft", length.ToString(3048m, true, 1));
+            // Feet show one decimal unless told otherwise.
+            Assert.Equal("3.3 ft", length.ToString(1000m, true));
             length.DefaultExternalUnit = LengthUnit.Meters;
             Assert.Equal("3.05 m", length.ToString(3048m, true));
 

@@ -12,10 +12,10 @@ namespace Tormera.Common.Conversion { [Obsolete("Using the LengthConverter with 
         public Length()
         {
             DefaultInternalUnit = LengthUnit.Millimeters;
-            DefaultExternalUnit = LengthUnit.Feet;
-            // This value is overwritten as soon as DefaultExternalUnit is assigned above, because
+            // This value is overwritten as soon as DefaultExternalUnit is assigned below, because
             // the setter recalculates decimals.
             DefaultDecimals = 2;
+            DefaultExternalUnit = LengthUnit.Feet;
             MinUnitsValue = 0;
             MaxUnitsValue = 2;
         }

@@ -32,8 +32,10 @@ namespace Tormera.Common.Converters
                 return null;
 
             var localName = (string) value;
-            // This parses the member name, not the localized name. Text that does not parse
-            // becomes default(TEnum) instead of failing.
+            // The localized name that Convert gives is looked up first, then the member name is
+            // parsed. Text that matches neither becomes default(TEnum) instead of failing.
+            foreach (TEnum member in Enum.GetValues(typeof(TEnum)))
+                if (_localizer.GetLocalName(member) == localName) return member;
             return Enum.TryParse<TEnum>(localName, out var @enum) ? @enum : default(TEnum);
         }
         

@@ -10,9 +10,8 @@ namespace Tormera.Common.Converters
         public object Convert(object value, Type targetType, object parameter,
                               System.Globalization.CultureInfo culture)
         {
-            // Despite the declared decimal type, the value must be a boxed double. A decimal
-            // throws InvalidCastException.
-            double val = (double) value;
+            // The value may be a boxed decimal, as declared, or a boxed double.
+            double val = ((IConvertible) value).ToDouble(culture);
 
             // Zero counts as north. Values outside ±90 show Resources.Unknown.
             if (val <= 90d && val >= 0)
@@ -46,8 +45,8 @@ namespace Tormera.Common.Converters
                         isNegative = true;
                         break;
                 }
-                // This parses with the binding culture, but Convert formats with CurrentCulture.
-                if (double.TryParse(s, System.Globalization.NumberStyles.Any, culture, out double result))
+                // This parses with CurrentCulture, the culture Convert formats with.
+                if (double.TryParse(s, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.CurrentCulture, out double result))
                 {
                     if (isNegative)
                     {

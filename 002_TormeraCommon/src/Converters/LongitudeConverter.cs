@@ -11,8 +11,8 @@ namespace Tormera.Common.Converters
         public object Convert(object value, Type targetType, object parameter,
                               System.Globalization.CultureInfo culture)
         {
-            // Despite the declared decimal type, the value must be a boxed double.
-            var val = (double) value;
+            // The value may be a boxed decimal, as declared, or a boxed double.
+            var val = ((IConvertible) value).ToDouble(culture);
 
             // Zero counts as east. West uses a resource format string, so its text can be
             // localized.
@@ -46,7 +46,7 @@ namespace Tormera.Common.Converters
                         isNegative = true;
                         break;
                 }
-            if (double.TryParse(s, System.Globalization.NumberStyles.Any, culture, out double result))
+            if (double.TryParse(s, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.CurrentCulture, out double result))
             {
                 if (isNegative)
                 {

@@ -59,13 +59,14 @@ namespace Tormera.Common.Converters
 
             // Dividing reverses the scaling. For example, with 3/10, 30 shown gives 100 stored.
             var convertedValue = valueToBeParsed * converterParameter.Denominator / converterParameter.Numerator;
-            // Values above 65535 are capped. Negative values are not, and ToUInt16 throws on them.
+            // Values above 65535 are capped, and negative values become 0.
             if (convertedValue > new decimal(ushort.MaxValue))
             {
                 LogManager.GetLogger(typeof (ParameterizedConverterBase<TParameter>)).DebugFormat("The value being converted exceeds the maximum possible ({0}). The maximum permitted value will be used instead.", Convert(ushort.MaxValue, typeof(string), parameter, culture));
 
                 convertedValue = ushort.MaxValue;
             }
+            if (convertedValue < 0) convertedValue = 0;
 
             // Returns a ushort even though the target is int. ToUInt16 rounds 1.5 to 2.
             return System.Convert.ToUInt16(convertedValue);
