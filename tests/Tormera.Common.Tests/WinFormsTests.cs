@@ -63,10 +63,32 @@ namespace Tormera.Common.Tests
                 var second = new DoubleListModel();
                 second.LeftList.Add(new DoubleListDirectoryEntry("Station", null));
                 view.Model = second;
-                Drop(Child<ListBox>(view, "listBoxRight"), second.LeftList, (IMonitoredListEntry)second.LeftList[0]);
+                var station = (IMonitoredListEntry)second.LeftList[0];
+                Assert.True(new ListMoveDataObject(second.LeftList, station).GetDataPresent(typeof(IMonitoredListEntry)));
+                Drop(Child<ListBox>(view, "listBoxRight"), second.LeftList, station);
                 Assert.Single(second.RightList);
                 Assert.Empty(second.LeftList);
                 Assert.Single(model.RightList);
+            }
+        }
+
+        [Fact]
+        public void ListBoxDragAndDrop_PressOnEmptySpaceForgetsTheItemClickedBefore()
+        {
+            var model = new DoubleListModel();
+            model.LeftList.Add(new DoubleListDirectoryEntry("Year", null));
+            using (var form = new Form())
+            {
+                var listBox = new ListBox { Height = 100 };
+                form.Controls.Add(listBox);
+                form.Show();
+                var controller = new ListBoxDragAndDropController(model.LeftList, listBox);
+                var onMouseDown = typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance);
+                // A click on the item without dragging, then a press below the last item.
+                onMouseDown.Invoke(listBox, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0) });
+                onMouseDown.Invoke(listBox, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 5, 90, 0) });
+                Assert.Null(typeof(ListBoxDragAndDropController).GetField("currentDragObject", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(controller));
+                controller.Dispose();
             }
         }
 
@@ -138,6 +160,22 @@ namespace Tormera.Common.Tests
                 frame.PerformLayout();
                 // 50 px left over: a 30 px gap and 10 px on each side.
                 Assert.Equal(new[] { 10, 90 }, frame.Controls.Cast<Control>().Select(c => c.Left));
+            }
+        }
+
+        [Fact]
+        public void AttachBelow_FollowsTheControlAboveOnceAddedToTheContainer()
+        {
+            using (var panel = new Panel())
+            {
+                var above = new Button { Top = 10, Height = 20, Margin = new Padding(3) };
+                var below = new Button { Margin = new Padding(5) };
+                panel.Controls.Add(above);
+                below.AttachBelow(above);
+                panel.Controls.Add(below);
+                above.Height = 40;
+                // 10 + 40, then above's bottom margin 3 and below's top margin 5.
+                Assert.Equal(58, below.Top);
             }
         }
 

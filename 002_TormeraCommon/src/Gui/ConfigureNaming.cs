@@ -115,7 +115,7 @@ namespace Tormera.Common.Gui
         }
 
         /// <summary>
-        /// Reads a saved chain back into the controls. The folder, overwrite radio and list events
+        /// Reads a saved chain back into the controls. The folder, radio and list events
         /// are detached while it runs, so moving items and setting the folder do not rebuild the
         /// chain halfway.
         /// </summary>
@@ -124,6 +124,7 @@ namespace Tormera.Common.Gui
             doubleListNaming.Model.RightListChanged -= Model_RightListChanged;
             textFolderWithBrowse.OnFolderChanged -= textFolderWithBrowse_OnFolderChanged;
             radioOverwrite.CheckedChanged -= NamingOptionCheckedChanged;
+            radioRename.CheckedChanged -= NamingOptionCheckedChanged;
 
             // Components of an earlier chain go back to the available list first.
             foreach (IMonitoredListEntry selected in new ArrayList(doubleListNaming.Model.RightList))
@@ -209,6 +210,7 @@ namespace Tormera.Common.Gui
 
             textFolderWithBrowse.OnFolderChanged += textFolderWithBrowse_OnFolderChanged;
             radioOverwrite.CheckedChanged += NamingOptionCheckedChanged;
+            radioRename.CheckedChanged += NamingOptionCheckedChanged;
             doubleListNaming.Model.RightListChanged += Model_RightListChanged;
         }
 

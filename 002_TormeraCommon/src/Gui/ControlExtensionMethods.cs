@@ -129,10 +129,11 @@ namespace Tormera.Common.Gui
             above.SizeChanged += handler;
             above.LocationChanged += handler;
 
-            // Tracking stops on the first ParentChanged of control, including when it is first
-            // added to a container.
+            // Tracking stops when control is removed from its container.
             control.ParentChanged += (c, e) =>
             {
+                if (control.Parent != null)
+                    return;
                 above.SizeChanged -= handler;
                 above.LocationChanged -= handler;
             };

@@ -27,7 +27,9 @@ namespace Tormera.Common.Gui
 				// DropDownControl blocks until the drop-down closes, so SelectedFlags reads the
 				// final checks.
 				edSvc.DropDownControl(control);
-				return control.SelectedFlags;
+				Enum flags = control.SelectedFlags;
+				control.Dispose();
+				return flags;
 			}
 			// Without an editor service the value is returned unchanged.
 			return value;

@@ -30,7 +30,7 @@ namespace Tormera.Common.Gui
 		        var editorOptions = context.PropertyDescriptor.Attributes[typeof (FileEditorOptionsAttribute)] as FileEditorOptionsAttribute;
                 if (editorOptions != null) _logger.DebugFormat("editorOptions = {0}", editorOptions.GetType().FullName);
 
-		        filename = value.ToString();
+		        filename = value?.ToString();
                 // show file selection dialog
                 if (editorOptions == null)
                 {
@@ -70,7 +70,7 @@ namespace Tormera.Common.Gui
             if (!Path.IsPathRooted(initialName))
             {
                 _logger.DebugFormat("Path '{0}' is not rooted. Attempting to resolve full path using base path '{1}'.", initialName, standardFolderPath);
-                initialName = Path.GetFullPath(Path.Combine(standardFolderPath, initialName));
+                initialName = Path.GetFullPath(Path.Combine(standardFolderPath, initialName ?? string.Empty));
             }
             dialog.InitialDirectory = Path.GetDirectoryName(initialName);
             dialog.FileName = Path.GetFileName(initialName);
@@ -82,6 +82,7 @@ namespace Tormera.Common.Gui
                 IFileUtility fileUtility = new FileUtility();
                 returnText = fileUtility.GetRelativePathToFolder(dialog.FileName, standardFolderPath);
             }
+            dialog.Dispose();
             return returnText;
         }
 	}

@@ -25,8 +25,9 @@ namespace Tormera.Common.Gui
             get { return _enumeration; }
             set
             {
-                // Setting a new enumeration always empties the list first, so a null value leaves
-                // the combo empty.
+                // Setting a new enumeration always unbinds and empties the list first, so a null
+                // value leaves the combo empty.
+                DataSource = null;
                 Items.Clear();
 
                 _enumeration = value;

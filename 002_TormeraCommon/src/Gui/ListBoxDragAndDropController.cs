@@ -138,6 +138,8 @@ namespace Tormera.Common.Gui
                     // if so, initiates a drag
                     try
                     {
+                        // A drag object from an earlier press that did not become a drag is dropped.
+                        currentDragObject = null;
                         var currentListBox = (ListBox) sender;
                         // An empty list has nothing to drag, so no drag object is prepared.
                         if (currentListBox.Items.Count == 0) return;

@@ -105,9 +105,9 @@ namespace Tormera.Common.Gui
         public bool GetDataPresent(System.Type format)
         {
             _logger.DebugFormat("GetDataPresent({0})", format.FullName);
-            // This is an exact type match, so asking for a base class or an interface returns
-            // false.
-            if (GetType() == format)
+            // The same types as GetData(Type): this exact type, or IMonitoredListEntry or a type
+            // implementing it; asking for any other base class or interface returns false.
+            if (GetType() == format || typeof (IMonitoredListEntry).IsAssignableFrom(format))
             {
                 _logger.Debug("Data is present.");
                 return true;
@@ -118,13 +118,13 @@ namespace Tormera.Common.Gui
         public string[] GetFormats(bool autoConvert)
         {
             _logger.DebugFormat("GetFormats({0})", autoConvert);
-            return new[] {"ListMoveDataObject"};
+            return new[] {typeof (ListMoveDataObject).FullName};
         }
 
         public string[] GetFormats()
         {
             _logger.Debug("GetFormats");
-            return new[] {"ListMoveDataObject"};
+            return new[] {typeof (ListMoveDataObject).FullName};
         }
 
         /// <summary>

@@ -28,8 +28,8 @@ namespace Tormera.Common.Gui
 		{
 		    var util = new FileUtility(null);
 		    // The stored value is relative to the application data folder, and it is made absolute
-		    // so the dialog opens there. value must not be null.
-		    var initialValue = util.GetAbsolutePath(value.ToString(), StandardFolder.ApplicationDataPath);
+		    // so the dialog opens there.
+		    var initialValue = util.GetAbsolutePath(value?.ToString(), StandardFolder.ApplicationDataPath);
 			var dlg = new FolderBrowserDialog
 			          {
 			              SelectedPath = initialValue,
@@ -37,7 +37,8 @@ namespace Tormera.Common.Gui
 			          };
             // A chosen folder is stored back relative to the application data folder. On cancel,
             // the original value is returned as a string.
-            initialValue = dlg.ShowDialog() == DialogResult.OK ? util.GetRelativePath(dlg.SelectedPath, StandardFolder.ApplicationDataPath) : value.ToString();
+            initialValue = dlg.ShowDialog() == DialogResult.OK ? util.GetRelativePath(dlg.SelectedPath, StandardFolder.ApplicationDataPath) : value?.ToString();
+            dlg.Dispose();
 			return initialValue;
 		}
 	}
