@@ -125,20 +125,17 @@ namespace Tormera.Common
         public PropertyDescriptorCollection GetProperties(Attribute[] attributes)
         {
 
-            // Built on the first call and then reused by both overloads. The attribute filter of
-            // that first call applies to every later call, whatever attributes are passed.
-            if (_globalizedProperties == null)
+            // Built on each call, as the attribute filter differs between callers; only the
+            // unfiltered overload below caches its collection.
+            PropertyDescriptorCollection baseProps = TypeDescriptor.GetProperties(this, attributes, true);
+            var globalizedProperties = new PropertyDescriptorCollection(null);
+            foreach (PropertyDescriptor oProp in baseProps)
             {
-                PropertyDescriptorCollection baseProps = TypeDescriptor.GetProperties(this, attributes, true);
-                _globalizedProperties = new PropertyDescriptorCollection(null);
-                foreach (PropertyDescriptor oProp in baseProps)
-                {
-                    // Each descriptor is wrapped so the property grid gets the globalized text
-                    // instead of the raw property data.
-                    _globalizedProperties.Add(new GlobalizedPropertyDescriptor(oProp));
-                }
+                // Each descriptor is wrapped so the property grid gets the globalized text
+                // instead of the raw property data.
+                globalizedProperties.Add(new GlobalizedPropertyDescriptor(oProp));
             }
-            return _globalizedProperties;
+            return globalizedProperties;
         }
 
         /// <summary>

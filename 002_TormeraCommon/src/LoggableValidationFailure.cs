@@ -45,7 +45,7 @@ namespace Tormera.Common {
 
         public StatusLevel Level { get; }
 
-        public DateTime LoggedAt { get; }
+        public DateTime LoggedAt { get; } = DateTime.UtcNow;
 
         public string MessageId { get; }
 

@@ -48,9 +48,7 @@ namespace Tormera.Common
                 sb.Append('.');
             }
             sb.Append(Name);
-            // The new name is written to this instance as well as to the returned copy.
-            Name = sb.ToString();
-            return new SettingChangeEventArgs(Name, PreviousValue);
+            return new SettingChangeEventArgs(sb.ToString(), PreviousValue);
         }
 
         /// <summary>

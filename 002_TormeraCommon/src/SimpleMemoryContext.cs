@@ -43,8 +43,8 @@ namespace Tormera.Common
             {
                 // Enums go through text, so both a stored string and an enum value with a matching
                 // name work. Parsing is case-sensitive. A missing key throws KeyNotFoundException
-                // from here.
-                var enumAsString = GetValue(parameterName).ToString();
+                // from here; a stored null gives the default below.
+                var enumAsString = GetValue(parameterName)?.ToString();
                 try
                 {
                     retVal = (TType)Enum.Parse(requestedType, enumAsString, false);

@@ -196,6 +196,8 @@ namespace Tormera.Common.Tests
             registry.SetValue("Count", 3);
             Assert.Equal("3", new RegistryContext(Registry.CurrentUser, @"Software\Tormera\LicensingTests").GetValue<string>("Count"));
             Assert.Equal(string.Empty, registry.GetValue("Absent"));
+            Assert.Equal(3, registry.GetValue<int>("Count"));
+            Assert.False(registry.GetValue<bool>("Absent"));
         }
 
         [Fact]

@@ -93,9 +93,10 @@ namespace Tormera.Common.Collections
             BeforeAdd?.Invoke(this, args);
             if (!args.Cancel)
             {
-                ObserveChangesIn(value);
-                // A duplicate key throws here, so Added fires only for keys that are new.
+                // A duplicate key throws here, so Added fires, and the value is observed, only
+                // for keys that are new.
                 _dictionary.Add(key, value);
+                ObserveChangesIn(value);
                 Added?.Invoke(this, new DictionaryEventArgs<TKey, TValue>(key, value));
             }
         }
@@ -212,13 +213,13 @@ namespace Tormera.Common.Collections
 
         /// <summary>
         /// Goes through Remove one key at a time, so every entry raises BeforeRemove and Removed
-        /// and is unobserved.
+        /// and is unobserved. An entry whose removal is cancelled stays.
         /// </summary>
         public void Clear()
         {
-            while (this.Count > 0)
+            foreach (TKey key in _dictionary.Keys.ToList())
             {
-                Remove(_dictionary.Keys.First());
+                Remove(key);
             }
         }
 

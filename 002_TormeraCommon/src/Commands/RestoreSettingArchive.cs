@@ -73,6 +73,9 @@ namespace Tormera.Common.Commands
                 catch(Exception ex)
                 {
                     _logger.Error("Exception in archive restoration processing.", ex);
+                    // The user is told that the restore did not run (helper missing, failed to
+                    // start, or elevation refused).
+                    _showQueryUsing.ShowMessageBox(ex.Message, Properties.Resources.ProblemCreatingArchiveCaption, MessageBoxButton.OK, MessageBoxImage.Error);
                     // Rethrown to the outer catch, which logs and swallows every error so none
                     // reaches the caller.
                     throw;

@@ -17,14 +17,12 @@ namespace Tormera.Common.Conditions
 
         public void Increment()
         {
-            var was = Value;
-            if (Interlocked.Increment(ref _counter) == 1 && !was) ValueChanged.Raise(this, null, true);
+            if (Interlocked.Increment(ref _counter) == 1) ValueChanged.Raise(this, null, true);
         }
 
         public void Decrement()
         {
-            var was = Value;
-            if (Interlocked.Decrement(ref _counter) == 0 && was) ValueChanged.Raise(this, null, true);
+            if (Interlocked.Decrement(ref _counter) == 0) ValueChanged.Raise(this, null, true);
         }
 
         public int Counter { get { return _counter; } }

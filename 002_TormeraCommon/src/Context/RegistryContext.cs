@@ -94,9 +94,14 @@ namespace Tormera.Common.Context
             {
                 try
                 {
-                    // Values are written as strings, so this cast succeeds for string and can
-                    // throw InvalidCastException for other non-enum types.
-                    result = (TType) GetValue(parameterName);
+                    // Values are written as strings, so other types are converted from the text,
+                    // and a missing value (an empty string) gives default(TType).
+                    object value = GetValue(parameterName);
+                    if (value is string text && type != typeof(string))
+                    {
+                        return text.Length == 0 ? default(TType) : (TType)Convert.ChangeType(text, type, CultureInfo.CurrentCulture);
+                    }
+                    result = (TType) value;
                 }
                 catch (KeyNotFoundException)
                 {
