@@ -91,8 +91,11 @@ namespace Tormera.Common
                 .GetValueOrDefault(viewModel.GetType(), GetBasicDialog, false)(viewModel);
 
             // This overrides any owner the factory set. Without a WPF application the owner is
-            // null.
-            dialog.Owner = Application.Current?.MainWindow;
+            // null. An unregistered type gets null back, as from GetTopLevelDialogFor.
+            if (dialog != null)
+            {
+                dialog.Owner = Application.Current?.MainWindow;
+            }
 
             return dialog;
         }

@@ -30,6 +30,13 @@ namespace Tormera.Common.Tests
             time.AddMinuteCommand.Execute(null);
             Assert.Equal(new DateTime(2020, 1, 1, 13, 6, 0), time.SelectedTime);
             Assert.Equal("01", time.SelectedHours);
+            // AM/PM flips within the day, and a flip past LatestTime does nothing.
+            time.LatestTime = new DateTime(2020, 1, 1, 23, 59, 59);
+            time.ToggleAmPmCommand.Execute(null);
+            Assert.Equal(new DateTime(2020, 1, 1, 1, 6, 0), time.SelectedTime);
+            time.LatestTime = new DateTime(2020, 1, 1, 13, 0, 0);
+            time.ToggleAmPmCommand.Execute(null);
+            Assert.Equal(new DateTime(2020, 1, 1, 1, 6, 0), time.SelectedTime);
 
             // Date and time: 31 Jan + 1 month lands on 29 Feb and the inner time picker follows.
             var dateTime = new SelectDateTimeViewModel { SelectedDateTime = new DateTime(2020, 1, 31, 10, 0, 0) };
@@ -65,6 +72,9 @@ namespace Tormera.Common.Tests
             lists.MoveAllToRightCommandHandler.Execute(null);
             Assert.Empty(lists.LeftList);
             Assert.Equal(2, lists.RightList.Count);
+            // Built from a list that already has entries, its move-all command is enabled at once.
+            var filled = new DoubleListViewModel(new MonitoredList("Left List") { new MonitoredListTextEntry("z") }, new MonitoredList("Right List"));
+            Assert.True(filled.MoveAllToRightCommandHandler.CanExecute(null));
 
             Assert.False(new LocationViewModel(0, 0).IsValid);
             Assert.True(new LocationViewModel(51.5, -0.1).IsValid);

@@ -37,7 +37,7 @@ namespace Tormera.Common.Services
             // Raise the one second event.
             if (OneSecond != null)
             {
-                OneSecond(this, args);
+                OneSecond?.Invoke(this, args);
             }
 
             // Raise the five second event.
@@ -47,7 +47,7 @@ namespace Tormera.Common.Services
                 // skipped tick can miss or repeat a five-second event.
                 if (args.UpdatedTime.Second % 5 == 0)
                 {
-                    FiveSeconds(this, args);
+                    FiveSeconds?.Invoke(this, args);
                 }
             }
         }

@@ -74,8 +74,8 @@ namespace Tormera.Common.Gui.ViewModel
                     break;
                 case System.Collections.Specialized.NotifyCollectionChangedAction.Move:
                     break;
-                // Reset, as raised by Clear, gives no old items, so handlers on cleared items are
-                // not removed here.
+                // Reset, as raised by Clear, gives no old items, so Clear removes the handlers
+                // on the cleared items itself.
                 case System.Collections.Specialized.NotifyCollectionChangedAction.Reset:
                     break;
                 default:
@@ -213,6 +213,10 @@ namespace Tormera.Common.Gui.ViewModel
         /// </summary>
         public void Clear()
         {
+            foreach (var notifyPropertyChanged in _items.OfType<INotifyPropertyChanged>())
+            {
+                notifyPropertyChanged.PropertyChanged -= UpdateSelection;
+            }
             _items.Clear();
         }
     }

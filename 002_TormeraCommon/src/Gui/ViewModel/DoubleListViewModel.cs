@@ -46,6 +46,7 @@ namespace Tormera.Common.Gui.ViewModel
             MoveOneToRightCommandHandler = new RelayCommand(o => MoveOneToRight(), p => _canMoveOneToRight);
             MoveAllToLeftCommandHandler = new RelayCommand(o => MoveAllToLeft(), p => _canMoveAllToLeft);
             MoveOneToLeftCommandHandler = new RelayCommand(o => MoveOneToLeft(), p => _canMoveOneToLeft);
+            Evaluate();
         }
 
         public DoubleListViewModel(IMonitoredList leftList, IMonitoredList rightList) : this(new DoubleListModel(leftList, rightList))

@@ -210,10 +210,10 @@ namespace Tormera.Common.Gui.ViewModel
         private void Evaluate()
         {
             // At exactly DateTime.MaxValue, adding would throw, so the add flags keep their
-            // previous values.
+            // previous values. A step that would pass the calendar's last day is disabled.
             if (SelectedDateTime < DateTime.MaxValue)
             {
-                var canAddDay = LatestDateTime >= SelectedDateTime.AddDays(1);
+                var canAddDay = SelectedDateTime.Date < DateTime.MaxValue.Date && LatestDateTime >= SelectedDateTime.AddDays(1);
                 if (canAddDay != _canAddDay)
                 {
                     _canAddDay = canAddDay;
@@ -222,7 +222,7 @@ namespace Tormera.Common.Gui.ViewModel
 
                 // AddMonths clamps to the last valid day, so 31 January plus one month gives 28 or
                 // 29 February.
-                var canAddMonth = LatestDateTime >= SelectedDateTime.AddMonths(1);
+                var canAddMonth = (SelectedDateTime.Year < DateTime.MaxValue.Year || SelectedDateTime.Month < 12) && LatestDateTime >= SelectedDateTime.AddMonths(1);
                 if (canAddMonth != _canAddMonth)
                 {
                     _canAddMonth = canAddMonth;
@@ -230,7 +230,7 @@ namespace Tormera.Common.Gui.ViewModel
                 }
 
 
-                var canAddYear = LatestDateTime >= SelectedDateTime.AddYears(1);
+                var canAddYear = SelectedDateTime.Year < DateTime.MaxValue.Year && LatestDateTime >= SelectedDateTime.AddYears(1);
                 if (canAddYear != _canAddYear)
                 {
                     _canAddYear = canAddYear;
@@ -238,11 +238,12 @@ namespace Tormera.Common.Gui.ViewModel
                 }
             }
 
-            // The same applies to the subtract flags at exactly DateTime.MinValue.
+            // The same applies to the subtract flags at exactly DateTime.MinValue, and to a step
+            // before the calendar's first day.
             if (SelectedDateTime > DateTime.MinValue)
             {
 
-                var canSubstractYear = EarliestDateTime <= SelectedDateTime.AddYears(-1);
+                var canSubstractYear = SelectedDateTime.Year > DateTime.MinValue.Year && EarliestDateTime <= SelectedDateTime.AddYears(-1);
                 if (canSubstractYear != _canSubstractYear)
                 {
                     _canSubstractYear = canSubstractYear;
@@ -250,14 +251,14 @@ namespace Tormera.Common.Gui.ViewModel
                 }
 
 
-                var canSubstractMonth = EarliestDateTime <= SelectedDateTime.AddMonths(-1);
+                var canSubstractMonth = (SelectedDateTime.Year > DateTime.MinValue.Year || SelectedDateTime.Month > 1) && EarliestDateTime <= SelectedDateTime.AddMonths(-1);
                 if (canSubstractMonth != _canSubstractMonth)
                 {
                     _canSubstractMonth = canSubstractMonth;
                     SubtractMonthCommand.RaiseCanExecuteChanged();
                 }
 
-                var canSubstractDay = EarliestDateTime <= SelectedDateTime.AddDays(-1);
+                var canSubstractDay = SelectedDateTime.Date > DateTime.MinValue.Date && EarliestDateTime <= SelectedDateTime.AddDays(-1);
                 if (_canSubstractDay != canSubstractDay)
                 {
                     _canSubstractDay = canSubstractDay;

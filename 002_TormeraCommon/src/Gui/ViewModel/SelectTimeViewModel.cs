@@ -132,13 +132,13 @@ namespace Tormera.Common.Gui.ViewModel
             // Figure out what the UI state should look like based on the current values.
             if (SelectedTime < DateTime.MaxValue)
             {
-                var canAddHour = LatestTime >= SelectedTime.AddHours(1);
+                var canAddHour = SelectedTime <= DateTime.MaxValue.AddHours(-1) && LatestTime >= SelectedTime.AddHours(1);
                 if (_canAddHour != canAddHour) _canAddHour = canAddHour;
 
-                var canAddMinute = LatestTime >= SelectedTime.AddMinutes(1);
+                var canAddMinute = SelectedTime <= DateTime.MaxValue.AddMinutes(-1) && LatestTime >= SelectedTime.AddMinutes(1);
                 if (_canAddMinute != canAddMinute) _canAddMinute = canAddMinute;
 
-                var canAddSecond = LatestTime >= SelectedTime.AddSeconds(1);
+                var canAddSecond = SelectedTime <= DateTime.MaxValue.AddSeconds(-1) && LatestTime >= SelectedTime.AddSeconds(1);
                 if (_canAddSecond != canAddSecond) _canAddSecond = canAddSecond;
             }
 
@@ -146,13 +146,13 @@ namespace Tormera.Common.Gui.ViewModel
             // stepping back from it throws.
             if (SelectedTime > DateTime.MinValue)
             {
-                var canSubtractHour = EarliestTime <= SelectedTime.AddHours(-1);
+                var canSubtractHour = SelectedTime >= DateTime.MinValue.AddHours(1) && EarliestTime <= SelectedTime.AddHours(-1);
                 if (_canSubtractHour != canSubtractHour) _canSubtractHour = canSubtractHour;
 
-                var canSubtractMinute = EarliestTime <= SelectedTime.AddMinutes(-1);
+                var canSubtractMinute = SelectedTime >= DateTime.MinValue.AddMinutes(1) && EarliestTime <= SelectedTime.AddMinutes(-1);
                 if (_canSubtractMinute != canSubtractMinute) _canSubtractMinute = canSubtractMinute;
 
-                var canSubtractSecond = EarliestTime <= SelectedTime.AddSeconds(-1);
+                var canSubtractSecond = SelectedTime >= DateTime.MinValue.AddSeconds(1) && EarliestTime <= SelectedTime.AddSeconds(-1);
                 if (_canSubtractSecond != canSubtractSecond) _canSubtractSecond = canSubtractSecond;
             }
         }
@@ -223,7 +223,7 @@ namespace Tormera.Common.Gui.ViewModel
         {
             get
             {
-                // The toggle is always enabled and does not check the limits.
+                // The toggle is always enabled; ToggleAmPm checks the limits itself.
                 return _toggleAmPmCommand ?? (_toggleAmPmCommand = new RelayCommand(
                     o => ToggleAmPm(),
                     x => true));
@@ -295,12 +295,16 @@ namespace Tormera.Common.Gui.ViewModel
         }
 
         /// <summary>
-        /// Adding 12 hours flips AM and PM but also moves forward by one calendar day when the time
-        /// is already PM, for example 18:00 on the 3rd becomes 06:00 on the 4th.
+        /// Flips AM and PM within the same day, for example 18:00 on the 3rd becomes 06:00 on the
+        /// 3rd. A flip that would fall outside EarliestTime and LatestTime does nothing.
         /// </summary>
         public void ToggleAmPm()
         {
-            SelectedTime = SelectedTime.AddHours(12);
+            var newTime = SelectedTime.AddHours(SelectedTime.Hour < 12 ? 12 : -12);
+            if (newTime >= EarliestTime && newTime <= LatestTime)
+            {
+                SelectedTime = newTime;
+            }
         }
     }
 }
