@@ -70,6 +70,26 @@ namespace Tormera.Common.Tests
             Assert.Equal("A:Ascending", Sorted(d => d.SecondarySort = GridColumnList.None.Value));
             Assert.Equal("C:Ascending,B:Ascending", Sorted(d => d.PrimarySort = columns[2]));
             Assert.Equal("A:Ascending,C:Ascending", Sorted(d => d.SecondarySort = columns[2]));
+            Assert.Equal("B:Ascending", Sorted(d => d.PrimarySort = columns[1]));
+        }
+
+        [Fact]
+        public void SortDialog_ReportsTheEnableFlagsAPickChanges()
+        {
+            var columns = Columns();
+            string[] Changed(string sortOrder, System.Action<SimpleColumnSortCommandViewModel> change)
+            {
+                var dialog = new SimpleColumnSortCommandViewModel(columns, sortOrder);
+                var changed = new System.Collections.Generic.List<string>();
+                dialog.PropertyChanged += (s, e) => changed.Add(e.PropertyName);
+                change(dialog);
+                return changed.ToArray();
+            }
+
+            Assert.Contains("EnableSecondarySort", Changed("", d => d.PrimarySort = columns[0]));
+            Assert.Empty(new[] { "EnableSecondarySort", "EnableSecondaryDirection", "EnableTertiarySort", "EnableTertiaryDirection" }
+                .Except(Changed("A:Ascending,B:Ascending,C:Descending", d => d.PrimarySort = GridColumnList.None.Value)));
+            Assert.Contains("EnableTertiaryDirection", Changed("A:Ascending,B:Ascending,C:Descending", d => d.SecondarySort = GridColumnList.None.Value));
         }
 
         [Fact]

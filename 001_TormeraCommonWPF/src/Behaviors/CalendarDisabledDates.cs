@@ -46,9 +46,9 @@ namespace Tormera.Common.WPF.Behaviors
 				var newDateRange = e.NewValue as ObservableCollection<DateRange>;
 				var oldDateRange = e.OldValue as ObservableCollection<DateRange>;
 
-				// Only null-to-value and value-to-null transitions are handled; swapping one
-				// collection for another is ignored, with no subscription or lookup changes.
-				if (oldDateRange == null && newDateRange != null)
+				// A new collection is copied and observed, and an old one is released, so swapping
+				// one collection for another does both.
+				if (newDateRange != null)
 				{
 					disabledDateCalendarLookup[newDateRange] = calendar;
 					calendar.DisabledDates.Clear();
@@ -57,7 +57,7 @@ namespace Tormera.Common.WPF.Behaviors
 					newDateRange.ToList().ForEach(x => calendar.DisabledDates.Add(new DateRange(x.Start, x.End)));
 					newDateRange.CollectionChanged += DisabledDates_CollectionChanged;
 				}
-				if (oldDateRange != null && newDateRange == null)
+				if (oldDateRange != null)
 				{
 					disabledDateCalendarLookup.Remove(oldDateRange);
 					oldDateRange.CollectionChanged -= DisabledDates_CollectionChanged;
@@ -85,9 +85,12 @@ namespace Tormera.Common.WPF.Behaviors
 							{
 								switch (e.Action)
 								{
-									// Only Add and Reset are mirrored; Remove, Replace and Move
-									// leave the calendar's disabled ranges unchanged.
+									// Add, Remove, Replace and Move reload every range from the
+									// collection; Reset clears them.
 									case NotifyCollectionChangedAction.Add:
+									case NotifyCollectionChangedAction.Remove:
+									case NotifyCollectionChangedAction.Replace:
+									case NotifyCollectionChangedAction.Move:
 										collection.ReInitialize(disabledDates);
 										break;
 									case NotifyCollectionChangedAction.Reset:

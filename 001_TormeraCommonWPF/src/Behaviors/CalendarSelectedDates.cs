@@ -55,18 +55,18 @@ namespace Tormera.Common.WPF.Behaviors
                     var newCollection = e.NewValue as ObservableCollection<DateTime>;
                     if (newCollection != null)
                     {
-                        // A calendar already in the list keeps its first Tag, so binding a second,
-                        // different collection leaves notifications from the new one unmatched and
-                        // only logged at debug level.
+                        // The Tag follows the newest collection, so a calendar already in the list
+                        // mirrors a second, different collection too.
+                        calendar.Tag = newCollection; //Store the collection that has been associated with this specific control instance.
                         if (!CalendarList.Contains(calendar))
                         {
-                            calendar.Tag = newCollection; //Store the collection that has been associated with this specific control instance.
                             CalendarList.Add(calendar);
                         }
                         //Set the selection mode, then add all of the days in the collection as selected days.
                         calendar.SelectionMode = CalendarDateSelectionMode.Multiple;
-                        // Days are added without clearing, so days selected earlier stay selected
-                        // alongside the new collection's days.
+                        // Days selected earlier are cleared first, so only the new collection's
+                        // days stay selected.
+                        calendar.SelectedDates.Clear();
                         foreach (var date in newCollection)
                         {
                             calendar.SelectedDates.Add(date);
@@ -78,18 +78,18 @@ namespace Tormera.Common.WPF.Behaviors
                         else
                             calendar.ActiveDate = calendar.MaxDate;
 
-                        // The handler is attached whenever a non-null collection arrives; setting
-                        // the same collection again adds it a second time.
+                        // The handler is attached whenever a non-null collection arrives; the old
+                        // collection's handler is removed below.
                         newCollection.CollectionChanged += SelectedDates_CollectionChanged;
                     }
 
                     //Clean up the old collection - ensuring that we remove event handlers.
                     var oldCollection = e.OldValue as ObservableCollection<DateTime>;
-                    // Unhooking and unregistering happen only when the new value is null; swapping
-                    // one collection for another leaves the old collection's handler attached.
-                    if (oldCollection != null && e.NewValue == null) //Just remove the existing collection when the new one is null
+                    // The old collection is always unhooked; the calendar is unregistered only
+                    // when the new value is null.
+                    if (oldCollection != null)
                     {
-                        if (CalendarList.Contains(calendar))
+                        if (e.NewValue == null && CalendarList.Contains(calendar)) //Just remove the existing collection when the new one is null
                         {
                             calendar.Tag = null; //Collection will no longer be associated with a specific calendar instance
                             CalendarList.Remove(calendar);
@@ -142,7 +142,14 @@ namespace Tormera.Common.WPF.Behaviors
                                     calendar.SelectedDates.Remove(date);
                                 }
                                 break;
-                            // Reset clears every selected day; Replace and Move actions are not
+                            // A replaced date is deselected, then its successor is added as for Add.
+                            case NotifyCollectionChangedAction.Replace:
+                                foreach (DateTime date in e.OldItems)
+                                {
+                                    calendar.SelectedDates.Remove(date);
+                                }
+                                goto case NotifyCollectionChangedAction.Add;
+                            // Reset clears every selected day; Move changes no day, so it is not
                             // mirrored.
                             case NotifyCollectionChangedAction.Reset:
                                 calendar.SelectedDates.Clear();

@@ -119,12 +119,12 @@ namespace Tormera.Common.WPF.Behaviors
 
         private static void AddHandlers(GridView gridView, ICollectionView view)
         {
-            GetGridViewsForColumnSource(view)
-                .Add(gridView);
+            var gridViews = GetGridViewsForColumnSource(view);
+            gridViews.Add(gridView);
 
             // The static handler is shared by every grid on this view, so the grid list above
-            // decides which grids react to a change.
-            view.CollectionChanged += ColumnsSource_CollectionChanged;
+            // decides which grids react to a change; it is subscribed once, for the first grid.
+            if (gridViews.Count == 1) view.CollectionChanged += ColumnsSource_CollectionChanged;
 
             var columnCollection = gridView.Columns;
             // Dictionary.Add throws ArgumentException if this column collection is already
@@ -218,9 +218,10 @@ namespace Tormera.Common.WPF.Behaviors
 
         private static void RemoveHandlers(GridView gridView, ICollectionView view)
         {
-            view.CollectionChanged -= ColumnsSource_CollectionChanged;
-            GetGridViewsForColumnSource(view)
-                .Remove(gridView);
+            var gridViews = GetGridViewsForColumnSource(view);
+            gridViews.Remove(gridView);
+            // Unsubscribed with the last grid, as it was subscribed with the first.
+            if (gridViews.Count == 0) view.CollectionChanged -= ColumnsSource_CollectionChanged;
 
             var columnCollection = gridView.Columns;
             columnCollection.CollectionChanged -= GridView_CollectionChanged;
@@ -245,10 +246,9 @@ namespace Tormera.Common.WPF.Behaviors
                         for (var i = 0; i < e.NewItems.Count; i++)
                         {
                             var column = CreateColumn(e.NewItems[i] as ColumnDescriptor, _context);
-                            // Inserting at Count + i, where Count has already grown by i, appends
-                            // every new column at the end of the grid, whatever e.NewStartingIndex
-                            // the source reported.
-                            gridView.Columns.Insert(gridView.Columns.Count + i, column);
+                            // The column goes to its source position, or to the end when the grid
+                            // shows fewer columns than that (a stored order can hide some).
+                            gridView.Columns.Insert(Math.Min(e.NewStartingIndex + i, gridView.Columns.Count), column);
                         }
                     }
 
@@ -288,10 +288,11 @@ namespace Tormera.Common.WPF.Behaviors
                     {
                         for (var i = 0; i < e.OldItems.Count; i++)
                         {
-                            // This assumes the grid's columns mirror the source index for index;
-                            // if the stored order or a user drag has reordered them, RemoveAt
-                            // drops whatever column sits at that position.
-                            gridView.Columns.RemoveAt(e.OldStartingIndex);
+                            // The column is found by its header, as UpdateColumnOrderForGridView
+                            // does, because a stored order or a user drag may have moved it, and
+                            // a hidden one is not there at all.
+                            var column = gridView.Columns.FirstOrDefault(c => object.Equals(c.Header, ((ColumnDescriptor)e.OldItems[i]).Header));
+                            if (column != null) gridView.Columns.Remove(column);
                         }
                     }
 
@@ -304,8 +305,10 @@ namespace Tormera.Common.WPF.Behaviors
                             var _context = GetColumnsSource(gridView).Context;
                             var column = CreateColumn(e.NewItems[i] as ColumnDescriptor, _context);
                             // Replacing in place builds a new column, so it restores the width
-                            // from the context again and subscribes a new width handler.
-                            gridView.Columns[e.NewStartingIndex + i] = column;
+                            // from the context again and subscribes a new width handler. The old
+                            // column is found by its header, as for Remove.
+                            var index = gridView.Columns.IndexOf(gridView.Columns.FirstOrDefault(c => object.Equals(c.Header, ((ColumnDescriptor)e.OldItems[i]).Header)));
+                            if (index >= 0) gridView.Columns[index] = column;
                         }
                     }
 
@@ -313,10 +316,12 @@ namespace Tormera.Common.WPF.Behaviors
                 case NotifyCollectionChangedAction.Reset:
                     foreach (var gridView in gridViews)
                     {
+                        // The grid's current ColumnOrder is read before Clear writes an empty one
+                        // and reapplied, so a reset keeps the user's arrangement for Ids that
+                        // still exist.
+                        var columnOrder = GetColumnOrder(gridView);
                         gridView.Columns.Clear();
-                        // The grid's current ColumnOrder is reapplied, so a reset keeps the user's
-                        // arrangement for Ids that still exist.
-                        CreateColumns(gridView, sender as ICollectionView, GetColumnOrder(gridView));
+                        CreateColumns(gridView, sender as ICollectionView, columnOrder);
                     }
 
                     break;

@@ -151,6 +151,10 @@ public class SimpleColumnSortCommandViewModel : NotifyPropertyChangedBase
 
                 // Because the Enable[x] properties are functions, we need to call the event handlers manually
                 OnPropertyChanged(nameof(EnablePrimaryDirection));
+                OnPropertyChanged(nameof(EnableSecondarySort));
+                OnPropertyChanged(nameof(EnableSecondaryDirection));
+                OnPropertyChanged(nameof(EnableTertiarySort));
+                OnPropertyChanged(nameof(EnableTertiaryDirection));
             }
         }
     }
@@ -255,6 +259,7 @@ public class SimpleColumnSortCommandViewModel : NotifyPropertyChangedBase
                 // Because the Enable[x] properties are functions, we need to call the event handlers manually
                 OnPropertyChanged(nameof(EnableTertiarySort));
                 OnPropertyChanged(nameof(EnableSecondaryDirection));
+                OnPropertyChanged(nameof(EnableTertiaryDirection));
             }
         }
     }
