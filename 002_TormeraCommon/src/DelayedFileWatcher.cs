@@ -130,12 +130,16 @@ namespace Tormera.Common
         {
             get
             {
-                return _watcher.EnableRaisingEvents;
+                // While the watched folder is gone there is no main watcher, so nothing is raised.
+                return _watcher != null && _watcher.EnableRaisingEvents;
             }
 
             set
             {
-                _watcher.EnableRaisingEvents = value;
+                if (_watcher != null)
+                {
+                    _watcher.EnableRaisingEvents = value;
+                }
             }
         }
 
@@ -151,9 +155,10 @@ namespace Tormera.Common
                 _logger.InfoFormat(CultureInfo.CurrentCulture, DelayedFileWatcherResources.ProcessingExistingFiles, _watchedPath);
                 var di = new DirectoryInfo(Path.GetDirectoryName(_watchedPath));
 
-                // Every file in the folder is queued, not only those matching the watched file
-                // name. Each is queued as a Changed event due after Delay.
-                var fileInfos = di.GetFiles();
+                // Only the files matching the watched file name are queued, or every file when a
+                // folder is watched. Each is queued as a Changed event due after Delay.
+                var fileName = Path.GetFileName(_watchedPath);
+                var fileInfos = string.IsNullOrEmpty(fileName) ? di.GetFiles() : di.GetFiles(fileName);
                 foreach (var fileInfo in fileInfos)
                 {
                     _logger.InfoFormat(CultureInfo.CurrentCulture, DelayedFileWatcherResources.AddedFile, fileInfo.FullName);
@@ -193,6 +198,7 @@ namespace Tormera.Common
             if (string.Equals(Path.GetFullPath(e.FullPath), Path.GetFullPath(Path.GetDirectoryName(_watchedPath)), StringComparison.OrdinalIgnoreCase))
             {
                 _logger.Debug(DelayedFileWatcherResources.WatchedFolderCreatedByRename);
+                DisconnectMainWatcher();
                 CreateMainWatcher(Path.GetDirectoryName(_watchedPath));
             }
             else
@@ -218,6 +224,7 @@ namespace Tormera.Common
         private void ParentFolderWatcherCreated(object sender, FileSystemEventArgs e)
         {
             _logger.Debug(DelayedFileWatcherResources.WatchedFolderCreated);
+            DisconnectMainWatcher();
             CreateMainWatcher(Path.GetDirectoryName(_watchedPath));
         }
 
@@ -394,13 +401,16 @@ namespace Tormera.Common
                     }
 
                     //// Clear any events.
-                    var keys = new string[_pendingTriggers.Count];
-                    // Keys are copied first because RemoveExistingTrigger changes the dictionary,
-                    // which cannot be modified while it is being enumerated.
-                    _pendingTriggers.Keys.CopyTo(keys, 0);
-                    foreach (var key in keys)
+                    lock (_pendingTriggers)
                     {
-                        RemoveExistingTrigger(key);
+                        var keys = new string[_pendingTriggers.Count];
+                        // Keys are copied first because RemoveExistingTrigger changes the dictionary,
+                        // which cannot be modified while it is being enumerated.
+                        _pendingTriggers.Keys.CopyTo(keys, 0);
+                        foreach (var key in keys)
+                        {
+                            RemoveExistingTrigger(key);
+                        }
                     }
                 }
             }

@@ -396,8 +396,8 @@ namespace Tormera.Common
         {
             try
             {
-                // If the folder cannot be created, nothing is copied and no exception reaches the
-                // caller. The failure is only logged at debug level.
+                // If the folder cannot be created, nothing is copied and the exception reaches the
+                // caller after it is logged at debug level.
                 _pathUtility.IfNecessaryCreateDirectoryFromFilename(destination);
             }
             catch (Exception ex)
@@ -407,7 +407,7 @@ namespace Tormera.Common
                     destination);
                 _logger.Debug("Exception associated with previous message:",
                     ex);
-                return;
+                throw;
             }
 
             // Skips the copy instead of letting File.Copy throw on an existing destination.
@@ -432,8 +432,8 @@ namespace Tormera.Common
         /// <param name="destination">The exact locoation of the destination for the file.</param>
         public void MoveFileCreatingFolderIfNecessary(string source, string destination)
         {
-            // Folder creation is outside the try, so its exceptions reach the caller, while move
-            // failures are only written to the console.
+            // Folder creation is outside the try, so its exceptions reach the caller; move
+            // failures are written to the console and then reach the caller too.
             _pathUtility.IfNecessaryCreateDirectoryFromFilename(destination);
 
             try
@@ -444,6 +444,7 @@ namespace Tormera.Common
             catch (Exception ex)
             {
                 Console.WriteLine(ex);
+                throw;
             }
         }
 

@@ -38,7 +38,7 @@ namespace Tormera.Common
         public void IfNecessaryCreateDirectoryFromFilename(string filename)
         {
             ValidateParameter.IsNotNull(() => filename);
-            var sourceDirectory = new DirectoryInfo(Path.GetDirectoryName(filename));
+            var sourceDirectory = new DirectoryInfo(Path.GetDirectoryName(Path.GetFullPath(filename)));
             if (!sourceDirectory.Exists)
             {
                 Logger.DebugFormat("Creating Directory: {0}", sourceDirectory);

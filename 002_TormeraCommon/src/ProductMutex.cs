@@ -69,8 +69,15 @@ namespace Tormera.Common
         {
             _logger.Debug($"Waiting up to {timeSpan} from {DateTime.Now} for Mutex {Name}");
             // On timeout this is false and nothing is pushed. A previous owner that exited without
-            // releasing makes WaitOne throw AbandonedMutexException.
-            _mutexActive = _mutex.WaitOne(timeSpan, exitContext);
+            // releasing makes WaitOne throw AbandonedMutexException, which still grants ownership.
+            try
+            {
+                _mutexActive = _mutex.WaitOne(timeSpan, exitContext);
+            }
+            catch (AbandonedMutexException)
+            {
+                _mutexActive = true;
+            }
             if (!_mutexActive)
             {
                 _logger.Warn("Unable to acquire Mutex " + Name);

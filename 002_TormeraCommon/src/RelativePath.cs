@@ -40,9 +40,9 @@ namespace Tormera.Common
             }
             catch (System.Exception)
             {
-                // Lookup is called again for the message. The bare throw keeps the original
-                // exception and stack.
-                _logger.ErrorFormat("Unable to calculate absolute path. path:\"{0}\", relativeTo:\"{1}\"", path, _relativeTo.Lookup());
+                // The lookup's text form cannot throw, so the message is logged and the bare throw
+                // keeps the original exception and stack.
+                _logger.ErrorFormat("Unable to calculate absolute path. path:\"{0}\", relativeTo:\"{1}\"", path, _relativeTo);
                 throw;
             }
             return retVal;

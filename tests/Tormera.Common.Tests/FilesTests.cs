@@ -59,6 +59,24 @@ namespace Tormera.Common.Tests
         }
 
         [Fact]
+        public void Watcher_ProcessesOnlyTheWatchedFileOfExistingOnes()
+        {
+            var folder = NewFolder();
+            var seen = new ConcurrentQueue<string>();
+            var a = Path.Combine(folder, "a.txt");
+            File.WriteAllText(a, "1");
+            File.WriteAllText(Path.Combine(folder, "b.txt"), "1");
+            using (var watcher = new DelayedFileWatcher(a))
+            {
+                watcher.WatchedFileChanged += (s, e) => seen.Enqueue(e.FullPath);
+                watcher.ProcessExistingFiles();
+                Thread.Sleep(2000);
+
+                Assert.Equal(new[] { a }, seen.ToArray());
+            }
+        }
+
+        [Fact]
         public void TimeBasedTrigger_FiresOnceAfterItsDueTime()
         {
             var fired = new ConcurrentQueue<DateTime>();
@@ -93,6 +111,8 @@ namespace Tormera.Common.Tests
             var moved = Path.Combine(folder, "z", "c.txt");
             utility.MoveFileCreatingFolderIfNecessary(copy, moved);
             Assert.True(File.Exists(moved) && !File.Exists(copy));
+            Assert.ThrowsAny<IOException>(() => utility.MoveFileCreatingFolderIfNecessary(copy, moved));
+            Assert.ThrowsAny<IOException>(() => utility.CopyFileCreatingFolderIfNecessary(file, Path.Combine(file, "b.txt"), false));
 
             using (new FileStream(moved, FileMode.Open, FileAccess.ReadWrite, FileShare.None))
             {
@@ -245,6 +265,19 @@ namespace Tormera.Common.Tests
                 thread.Join();
                 mutex.ReleaseMutex();
                 Assert.False(other);
+            }
+        }
+
+        [Fact]
+        public void ProductMutex_AbandonedByItsOwnerIsAcquired()
+        {
+            var thread = new Thread(() => ProductMutexHelper.GetProductMutex("FilesAbandoned").WaitOne(TimeSpan.FromSeconds(1), false));
+            thread.Start();
+            thread.Join();
+            using (var mutex = ProductMutexHelper.GetProductMutex("FilesAbandoned"))
+            {
+                Assert.True(mutex.WaitOne(TimeSpan.FromSeconds(1), false));
+                mutex.ReleaseMutex();
             }
         }
 

@@ -31,7 +31,7 @@ namespace Tormera.Common.Commands
                 {
                     // UseShellExecute hands the path to the shell, which opens it with the program
                     // registered for its type.
-                    var process = new Process { StartInfo = new ProcessStartInfo(file) { UseShellExecute = true } };
+                    using var process = new Process { StartInfo = new ProcessStartInfo(file) { UseShellExecute = true } };
                     process.Start();
                 }
             });
