@@ -179,15 +179,15 @@ namespace Tormera.Common.WPF.Behaviors
 
         private static void CreateColumns(GridView gridView, ICollectionView view, int[] columnOrder)
         {
-            var _context = GetColumnsSource(gridView).Context;
+            var context = GetColumnsSource(gridView).Context;
             var gridName = GetGridName(gridView);
             List<ColumnDescriptor> descriptionsToAdd = new List<ColumnDescriptor>(); ;
             if (columnOrder != null && columnOrder.Length != 0)
             {
-                foreach (int num in columnOrder)
+                foreach (int columnId in columnOrder)
                 {
                     var item = view.OfType<ColumnDescriptor>()
-                        .FirstOrDefault(s => s.Id == num);
+                        .FirstOrDefault(s => s.Id == columnId);
 
                     if (item != null)
                     {
@@ -211,7 +211,7 @@ namespace Tormera.Common.WPF.Behaviors
             foreach (ColumnDescriptor viewItem in descriptionsToAdd)
             {
                 if (gridName != null) viewItem.GridViewName = gridName;
-                var column = CreateColumn(viewItem, _context);
+                var column = CreateColumn(viewItem, context);
                 gridView.Columns.Add(column);
             }
         }
@@ -241,11 +241,11 @@ namespace Tormera.Common.WPF.Behaviors
                 case NotifyCollectionChangedAction.Add:
                     foreach (var gridView in gridViews)
                     {
-                        var _context = GetColumnsSource(gridView).Context;
+                        var context = GetColumnsSource(gridView).Context;
 
                         for (var i = 0; i < e.NewItems.Count; i++)
                         {
-                            var column = CreateColumn(e.NewItems[i] as ColumnDescriptor, _context);
+                            var column = CreateColumn(e.NewItems[i] as ColumnDescriptor, context);
                             // The column goes to its source position, or to the end when the grid
                             // shows fewer columns than that (a stored order can hide some).
                             gridView.Columns.Insert(Math.Min(e.NewStartingIndex + i, gridView.Columns.Count), column);
@@ -302,8 +302,8 @@ namespace Tormera.Common.WPF.Behaviors
                     {
                         for (var i = 0; i < e.NewItems.Count; i++)
                         {
-                            var _context = GetColumnsSource(gridView).Context;
-                            var column = CreateColumn(e.NewItems[i] as ColumnDescriptor, _context);
+                            var context = GetColumnsSource(gridView).Context;
+                            var column = CreateColumn(e.NewItems[i] as ColumnDescriptor, context);
                             // Replacing in place builds a new column, so it restores the width
                             // from the context again and subscribes a new width handler. The old
                             // column is found by its header, as for Remove.
@@ -332,13 +332,13 @@ namespace Tormera.Common.WPF.Behaviors
             }
         }
 
-        private static GridViewColumn CreateColumn(ColumnDescriptor columnSource, IContext _context)
+        private static GridViewColumn CreateColumn(ColumnDescriptor descriptor, IContext context)
         {
             ILogger Logger = LogManager.GetLogger(typeof(GridViewColumns));
 
             GridViewColumn result = new GridViewColumn();
 
-            if (columnSource is ColumnDescriptor column)
+            if (descriptor is ColumnDescriptor column)
             {
                 // We need a unique key for each column's width
                 string columnWidthKey = $"{column.GridViewName}_Column_{column.Id}_Width";
@@ -346,11 +346,11 @@ namespace Tormera.Common.WPF.Behaviors
                 // Restore the column width from the context, if available
                 string widthString;
 
-                if (_context != null)
+                if (context != null)
                 {
                     try
                     {
-                        widthString = _context.GetValue<string>(columnWidthKey);
+                        widthString = context.GetValue<string>(columnWidthKey);
                         // The width is parsed with the invariant culture, so "120.5" reads the
                         // same under every UI culture. A missing or empty value gives 0, and the
                         // column keeps its default width.
@@ -397,7 +397,7 @@ namespace Tormera.Common.WPF.Behaviors
                     GridViewSort.SetPropertyName(result, column.SortPropertyName);
                 }
                 // Save the column width into the context whenever it changes
-                ((INotifyPropertyChanged)result).PropertyChanged += (sender, e) => { if (e.PropertyName == "ActualWidth") { if (_context != null) _context.SetValue( columnWidthKey, ((GridViewColumn)sender).ActualWidth.ToString(CultureInfo.InvariantCulture)); } };
+                ((INotifyPropertyChanged)result).PropertyChanged += (sender, e) => { if (e.PropertyName == "ActualWidth") { if (context != null) context.SetValue( columnWidthKey, ((GridViewColumn)sender).ActualWidth.ToString(CultureInfo.InvariantCulture)); } };
 
                 return result as GridViewColumn;
             }
