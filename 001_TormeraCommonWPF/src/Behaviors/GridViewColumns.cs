@@ -399,7 +399,7 @@ namespace Tormera.Common.WPF.Behaviors
                 // Save the column width into the context whenever it changes
                 ((INotifyPropertyChanged)result).PropertyChanged += (sender, e) => { if (e.PropertyName == "ActualWidth") { if (context != null) context.SetValue( columnWidthKey, ((GridViewColumn)sender).ActualWidth.ToString(CultureInfo.InvariantCulture)); } };
 
-                return result as GridViewColumn;
+                return result;
             }
 
             return result;
