@@ -20,11 +20,11 @@ namespace Tormera.Common.WPF.Commands
 			var viewModel = new ColumnsSelectorViewModel();
 			// Copy of the current order, so cancelling the dialog leaves the caller's array
 			// untouched.
-			var columnVisibilityItems = new System.Collections.Generic.List<int>();
+			var columnOrder = new System.Collections.Generic.List<int>();
 
 			viewModel.SetColumnsVisibility(parameter);
 
-			columnVisibilityItems.AddRange(parameter.ColumnOrderArray);
+			columnOrder.AddRange(parameter.ColumnOrderArray);
 
 			IDialog dialog = _dialogService.GetDialogFor(viewModel);
 			bool? result = dialog.ShowDialog();
@@ -39,19 +39,19 @@ namespace Tormera.Common.WPF.Commands
 
 					if (isVisible)
 					{
-						if (!columnVisibilityItems.Contains(column.Id))
-							columnVisibilityItems.Add(column.Id);
+						if (!columnOrder.Contains(column.Id))
+							columnOrder.Add(column.Id);
 					}
 					else
 					{
-						if (columnVisibilityItems.Contains(column.Id))
-							columnVisibilityItems.Remove(column.Id);
+						if (columnOrder.Contains(column.Id))
+							columnOrder.Remove(column.Id);
 					}
 				}
 				// The old array is zeroed before being replaced, so anyone still holding it sees
 				// zeros rather than the stale order.
 				System.Array.Clear(parameter.ColumnOrderArray, 0, parameter.ColumnOrderArray.Length);
-				parameter.ColumnOrderArray = columnVisibilityItems.ToArray();
+				parameter.ColumnOrderArray = columnOrder.ToArray();
 			}
 		}
 
