@@ -25,19 +25,19 @@ namespace Tormera.Common.WPF.Behaviors
 
         private static void CommandPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            var listViewSource = d as DataGrid;
-            if (listViewSource != null)
+            var dataGrid = d as DataGrid;
+            if (dataGrid != null)
             {
                 // Handlers are swapped only on null transitions; replacing one command with
                 // another leaves a single subscription because the handler reads the current
                 // value.
                 if (e.OldValue != null)
                 {
-                    listViewSource.AutoGeneratingColumn -= OnAutoGeneratingColumn;
+                    dataGrid.AutoGeneratingColumn -= OnAutoGeneratingColumn;
                 }
                 if (e.NewValue != null)
                 {
-                    listViewSource.AutoGeneratingColumn += OnAutoGeneratingColumn;
+                    dataGrid.AutoGeneratingColumn += OnAutoGeneratingColumn;
                 }
             }
         }
