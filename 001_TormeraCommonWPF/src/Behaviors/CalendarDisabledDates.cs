@@ -16,7 +16,7 @@ namespace Tormera.Common.WPF.Behaviors
     {       
 		public static readonly DependencyProperty DisabledDatesProperty =
 			DependencyProperty.RegisterAttached("DisabledDates", typeof(ObservableCollection<DateRange>), typeof(CalendarDisabledDates),
-			new PropertyMetadata(null, DisabledStartRangeChanged));
+			new PropertyMetadata(null, DisabledDatesChanged));
 
 		public static void SetDisabledDates(DependencyObject d, ObservableCollection<DateRange> value)
         {
@@ -37,7 +37,7 @@ namespace Tormera.Common.WPF.Behaviors
 		/// collection can map to only one calendar.
 		/// </summary>
 		internal static readonly Dictionary<ObservableCollection<DateRange>, XamCalendar> disabledDateCalendarLookup = new Dictionary<ObservableCollection<DateRange>, XamCalendar>();
-        private static void DisabledStartRangeChanged(DependencyObject sender, DependencyPropertyChangedEventArgs e)
+        private static void DisabledDatesChanged(DependencyObject sender, DependencyPropertyChangedEventArgs e)
         {
             var calendar = sender as XamCalendar;
 
