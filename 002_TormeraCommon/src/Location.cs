@@ -46,9 +46,9 @@ namespace Tormera.Common {
         /// </summary>
         public static bool HasValidGpsCoordinates(this ILocation location) {
             var coordinatesNeverWereSet = location.Latitude == 0 && location.Longitude == 0;
-            var rmTormeraHasValidLatitude = location.Latitude >= -90 && location.Latitude <= 90;
-            var rmTormeraHasValidLongitude = location.Longitude >= -180 && location.Longitude <= 180;
-            return rmTormeraHasValidLatitude && rmTormeraHasValidLongitude && !coordinatesNeverWereSet;
+            var hasValidLatitude = location.Latitude >= -90 && location.Latitude <= 90;
+            var hasValidLongitude = location.Longitude >= -180 && location.Longitude <= 180;
+            return hasValidLatitude && hasValidLongitude && !coordinatesNeverWereSet;
         }
     }
 }
