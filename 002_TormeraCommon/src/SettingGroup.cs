@@ -37,16 +37,16 @@ namespace Tormera.Common
             {
                 // Every segment must split into exactly two parts. A trailing delimiter, as in
                 // "a:1;", leaves an empty segment and throws, and so does "a:1:2".
-                var bytesRead = settings.Split(_settingDelimeter);
-                foreach (var b in from item in bytesRead
+                var segments = settings.Split(_settingDelimeter);
+                foreach (var pair in from item in segments
                         select item.Split(_valueDelimeter))
                 {
-                    if (b.Length != 2)
+                    if (pair.Length != 2)
                     {
                         throw new ArgumentException(Properties.Resources.MalformedSettingsString, "settings");
                     }
                     // A repeated key overwrites the earlier one, so the last occurrence wins.
-                    this[b[0]] = b[1];
+                    this[pair[0]] = pair[1];
                 }
             }
         }
@@ -78,16 +78,16 @@ namespace Tormera.Common
         {
             // Entries come out in dictionary enumeration order. A key or value that contains a
             // delimiter will not parse back.
-            var b = new StringBuilder();
+            var builder = new StringBuilder();
             foreach (var thisKeyValuePair in this)
             {
-                if (b.Length > 0)
+                if (builder.Length > 0)
                 {
-                    b.Append(_settingDelimeter);
+                    builder.Append(_settingDelimeter);
                 }
-                b.AppendFormat(CultureInfo.InvariantCulture, "{0}{1}{2}", thisKeyValuePair.Key, _valueDelimeter, thisKeyValuePair.Value);
+                builder.AppendFormat(CultureInfo.InvariantCulture, "{0}{1}{2}", thisKeyValuePair.Key, _valueDelimeter, thisKeyValuePair.Value);
             }
-            return b.ToString();
+            return builder.ToString();
         }
 
         /// <summary>
