@@ -268,14 +268,14 @@ namespace Tormera.Common
             if (Exists(fileName))
             {
                 int number = 2;
-                bool foundUniqueFileName;
+                bool keepSearching;
 
                 do
                 {
                     fileName = namePrefix + string.Format(CultureInfo.CurrentCulture, Properties.Resources.CopyString, number) + nameSuffix;
                     number++;
-                    foundUniqueFileName = Exists(fileName) && number < MaximumNumberOfCopies;
-                } while (foundUniqueFileName);
+                    keepSearching = Exists(fileName) && number < MaximumNumberOfCopies;
+                } while (keepSearching);
             }
 
             // Reached with an existing name only when all candidates up to 999 are taken.
