@@ -63,7 +63,7 @@ namespace Tormera.Common
         /// </summary>
         /// <example>
         ///     GetRelativePathToFile( @"c:\foo\bar.txt", @"H:\baz\bar.txt" ) == @"c:\foo\bar.txt"
-        ///     GetRelativePathToFile( @"c:\foo\bar.txt", @"c:\foo\qux.txt" ) == @"bar.txt"
+        ///     GetRelativePathToFile( @"c:\foo\bar.txt", @"c:\foo\qux.txt" ) == @".\bar.txt"
         ///     GetRelativePathToFile( @"c:\foo\bar.txt", @"c:\qux\baz.txt" ) == @"..\foo\bar.txt"
         /// </example>
         /// <see cref="GetRelativePathInternal" />
@@ -77,7 +77,7 @@ namespace Tormera.Common
         /// </summary>
         /// <example>
         ///     GetRelativePathToFolder( @"c:\foo\bar.txt", @"H:\baz\" ) == @"c:\foo\bar.txt"
-        ///     GetRelativePathToFolder( @"c:\foo\bar.txt", @"c:\foo\" ) == @"bar.txt"
+        ///     GetRelativePathToFolder( @"c:\foo\bar.txt", @"c:\foo\" ) == @".\bar.txt"
         ///     GetRelativePathToFolder( @"c:\foo\bar.txt", @"c:\qux\" ) == @"..\foo\bar.txt"
         /// </example>
         /// <see cref="GetRelativePathInternal" />
