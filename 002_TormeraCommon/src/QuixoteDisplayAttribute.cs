@@ -137,13 +137,13 @@ namespace Tormera.Common
         /// <summary>
         /// Updates the GUI with the current settings values.
         /// </summary>
-        /// <param name="itemToReturn">The item to return.</param>
+        /// <param name="control">The display control to update.</param>
         /// <param name="settings">The settings.</param>
-        public void UpdateGuiWithSettings(object itemToReturn, object settings)
+        public void UpdateGuiWithSettings(object control, object settings)
         {
             var log = LogManager.GetLogger(typeof(QuixoteDisplayAttribute));
             // A control without ISettingsControl is left untouched, and only a warning is logged.
-            var controlInterface = itemToReturn as ISettingsControl;
+            var controlInterface = control as ISettingsControl;
             if (controlInterface != null)
             {
                 controlInterface.SettingsObject = settings;
@@ -189,9 +189,9 @@ namespace Tormera.Common
         {
             // Every cached value that implements IDisposable is disposed. Later GetSimpleGui calls
             // load and create fresh controls.
-            foreach (var Value in CachedControls.Values)
+            foreach (var control in CachedControls.Values)
             {
-                var disposable = Value as IDisposable;
+                var disposable = control as IDisposable;
                 disposable?.Dispose();
             }
 
