@@ -59,11 +59,10 @@ namespace Tormera.Common
         {
             // Only files are returned, never folders. The Select runs lazily, so each full path is
             // produced as the caller iterates.
-            IEnumerable<string> retVal =
+            return
                 new DirectoryInfo(path)
                     .EnumerateFiles(searchPattern, searchOption)
                     .Select(s => s.FullName);
-            return retVal;
         }
 
         /// <summary>
