@@ -7,7 +7,7 @@ namespace Tormera.Common {
         private bool _valid = false;
         private int currentIndex;
 
-        public MovingAverage(System.Int32 count) {
+        public MovingAverage(int count) {
             _size = count;
             _lastNValues = new int[_size];
         }
