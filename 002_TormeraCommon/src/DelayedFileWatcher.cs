@@ -86,7 +86,7 @@ namespace Tormera.Common
         }
 
         /// <summary>
-        ///     Raised when a watched file is added, changed, renamed, or deleted.
+        ///     Raised when a watched file is added, changed or renamed.
         /// </summary>
         public event EventHandler<FileSystemEventArgs> WatchedFileChanged;
 
