@@ -1,7 +1,7 @@
 namespace Tormera.Common
 {
     /// <summary>
-    /// Represents a validation failure reported by <see cref="ISettingsObject.Validate"/> or <see cref="ISettingsObject.ValidationFailed"/>.
+    /// Represents a validation failure reported to the <see cref="ValidationFailureHandler"/> given to <see cref="ICanValidate.PerformValidation"/>.
     /// </summary>
     public interface IValidationFailure
     {
