@@ -56,7 +56,7 @@ namespace Tormera.Common {
                                 return returnValue;
                             });
 
-                        // When running versions of rm-tormera from the bin folder, StructuremMap
+                        // When running versions of rm-tormera from the bin folder, StructureMap
                         // doesn't find the entry assembly. So we will add it manually.
                         var entry = System.Reflection.Assembly.GetEntryAssembly();
                         // Scanned only; the entry assembly is not added to the Application
