@@ -63,7 +63,7 @@ namespace Tormera.Common
         /// </summary>
         /// <example>
         ///     GetRelativePathToFile( @"c:\foo\bar.txt", @"H:\baz\bar.txt" ) == @"c:\foo\bar.txt"
-        ///     GetRelativePathToFile( @"c:\foo\bar.txt", @"c:\foo\qux.txt" ) == @"bar.txt"
+        ///     GetRelativePathToFile( @"c:\foo\bar.txt", @"c:\foo\qux.txt" ) == @".\bar.txt"
         ///     GetRelativePathToFile( @"c:\foo\bar.txt", @"c:\qux\baz.txt" ) == @"..\foo\bar.txt"
         /// </example>
         /// <see cref="GetRelativePathInternal" />
@@ -77,7 +77,7 @@ namespace Tormera.Common
         /// </summary>
         /// <example>
         ///     GetRelativePathToFolder( @"c:\foo\bar.txt", @"H:\baz\" ) == @"c:\foo\bar.txt"
-        ///     GetRelativePathToFolder( @"c:\foo\bar.txt", @"c:\foo\" ) == @"bar.txt"
+        ///     GetRelativePathToFolder( @"c:\foo\bar.txt", @"c:\foo\" ) == @".\bar.txt"
         ///     GetRelativePathToFolder( @"c:\foo\bar.txt", @"c:\qux\" ) == @"..\foo\bar.txt"
         /// </example>
         /// <see cref="GetRelativePathInternal" />
@@ -268,14 +268,14 @@ namespace Tormera.Common
             if (Exists(fileName))
             {
                 int number = 2;
-                bool foundUniqueFileName;
+                bool keepSearching;
 
                 do
                 {
                     fileName = namePrefix + string.Format(CultureInfo.CurrentCulture, Properties.Resources.CopyString, number) + nameSuffix;
                     number++;
-                    foundUniqueFileName = Exists(fileName) && number < MaximumNumberOfCopies;
-                } while (foundUniqueFileName);
+                    keepSearching = Exists(fileName) && number < MaximumNumberOfCopies;
+                } while (keepSearching);
             }
 
             // Reached with an existing name only when all candidates up to 999 are taken.
