@@ -262,7 +262,7 @@ namespace Tormera.Common.Gui
 
         private void HandleStatusUpdate(object sender, StatusEventArgs e)
         {
-            // A plain status message is shown as level 1 progress with 0 of 2 steps.
+            // A plain status message is shown as level 2 progress with 0 of 1 steps.
             HandleProgressUpdate(sender, new ProgressEventArgs(e.Message, 1, 0, 2));
         }
 

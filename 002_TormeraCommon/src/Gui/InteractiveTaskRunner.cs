@@ -140,8 +140,8 @@ namespace Tormera.Common.Gui
                 _task.Info.OnProgressUpdate += ProcessProgressUpdate;
                 try
                 {
-                    // An exception from the task is logged and shown as progress at level 0, which
-                    // no progress view model displays.
+                    // An exception from the task is logged and its message shown as level 1
+                    // progress with no steps.
                     _task.Execute(taskState.Parameter);
                 }
                 catch (Exception x)
