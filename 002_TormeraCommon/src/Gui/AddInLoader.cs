@@ -25,8 +25,8 @@ namespace Tormera.Common.Gui
         public AddInLoader(IGuiAddInSubject? addInSubject, IAboutControl? aboutControl, IContainer container, string productName)
         {
             _product = productName;
-            Subject = addInSubject!;
-            AboutControl = aboutControl!;
+            Subject = addInSubject;
+            AboutControl = aboutControl;
             Container = container;
         }
 

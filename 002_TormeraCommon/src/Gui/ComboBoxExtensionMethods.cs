@@ -34,11 +34,9 @@ namespace Tormera.Common.Gui
         /// <param name="data"></param>
         public static void BindToDictionary<TValue>(this ComboBox comboBox, IEnumerable<KeyValuePair<string, TValue>> data)
         {
-            var entries = data.Select(entry => entry);
             // DataSource accepts only an IList or IListSource, so the sequence is copied into an
             // array. A lazy query passed straight to BindToKeyValuePair would be rejected.
-            var array = entries.ToArray();
-            comboBox.BindToKeyValuePair(array, ComboBoxStyle.DropDownList);
+            comboBox.BindToKeyValuePair(data.ToArray(), ComboBoxStyle.DropDownList);
         }
 
         /// <summary>

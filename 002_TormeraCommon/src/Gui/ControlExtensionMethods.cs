@@ -48,11 +48,9 @@ namespace Tormera.Common.Gui
             // falls through to the recursive search.
             var nameMatch = parent.Controls.ContainsKey(name) ? parent.Controls[name] as TControl : null;
 
-            var match = nameMatch ?? parent.Controls.Cast<Control>()
+            return nameMatch ?? parent.Controls.Cast<Control>()
                 .Select(ctl => ctl.FindChildControlNamed<TControl>(name))
                 .FirstOrDefault(x => x != null);
-
-            return match;
         }
 
         /// <summary>

@@ -28,8 +28,7 @@ namespace Tormera.Common.Gui
 		{
 			// Reads with the current culture on every call. A missing key returns null.
 			ResourceManager resourceManager = new ResourceManager( resourceNamespaceType);
-			string filter = resourceManager.GetString( resourceName, CultureInfo.CurrentCulture);
-			return filter;
+			return resourceManager.GetString( resourceName, CultureInfo.CurrentCulture);
 		}
 	}
 }

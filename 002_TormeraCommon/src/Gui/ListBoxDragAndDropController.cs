@@ -333,10 +333,9 @@ namespace Tormera.Common.Gui
             double distance = Math.Sqrt(sumOfSquares);
 
             // See if the moved distance is greater than minimum drag track width
-            bool greaterThan = (distance > MinimumDragDistance);
             // The comparison is strictly greater: a move of 3 by 4 pixels is exactly 5 and starts
             // no drag, while 4 by 4 (about 5.66) does.
-            return greaterThan;
+            return distance > MinimumDragDistance;
         }
 
         #endregion Interface implementation
