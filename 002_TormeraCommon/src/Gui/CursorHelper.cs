@@ -46,8 +46,8 @@ namespace Tormera.Common.Gui
 			// every access to either goes through this lock.
 			lock (CursorHistoryEntries)
 			{
-				_oldCursor = new CursorHistory(ctrl, newCursor);
-				CursorHistoryEntries.Add(_oldCursor);
+				_historyEntry = new CursorHistory(ctrl, newCursor);
+				CursorHistoryEntries.Add(_historyEntry);
 				// Only the first open helper for a control records the cursor. A nested helper
 				// would otherwise record the outer helper's wait cursor as the original.
 				if (ctrl != null && !OriginalCursorForControl.ContainsKey(ctrl))
@@ -60,7 +60,7 @@ namespace Tormera.Common.Gui
 
 		private static readonly List<CursorHistory> CursorHistoryEntries = new List<CursorHistory>();
 		private static readonly Dictionary<Control,Cursor> OriginalCursorForControl = new Dictionary<Control, Cursor>();
-		private readonly CursorHistory _oldCursor;
+		private readonly CursorHistory _historyEntry;
 		private readonly Control _control;
 
 		private class CursorHistory
@@ -103,11 +103,11 @@ namespace Tormera.Common.Gui
 			Cursor cursorToApply = null;
 			lock (CursorHistoryEntries)
 			{
-				CursorHistoryEntries.Remove(_oldCursor);
+				CursorHistoryEntries.Remove(_historyEntry);
 				// A null control matches only other screen-level entries, so control and screen
 				// histories stay separate.
-				CursorHistory currentHistoryItem = CursorHistoryEntries.LastOrDefault(p => p.AssociatedControl == _oldCursor.AssociatedControl);
-				if (_oldCursor.AssociatedControl == null)
+				CursorHistory currentHistoryItem = CursorHistoryEntries.LastOrDefault(p => p.AssociatedControl == _historyEntry.AssociatedControl);
+				if (_historyEntry.AssociatedControl == null)
 				{
 					// With no screen-level helper left this is null, which clears the override.
 					cursorToApply = currentHistoryItem?.Cursor;
@@ -120,8 +120,8 @@ namespace Tormera.Common.Gui
 					{
 						// The last helper for this control restores the recorded cursor and drops
 						// the entry, so a later helper records a fresh original.
-						OriginalCursorForControl.TryGetValue(_oldCursor.AssociatedControl, out cursorToApply);
-						OriginalCursorForControl.Remove(_oldCursor.AssociatedControl);
+						OriginalCursorForControl.TryGetValue(_historyEntry.AssociatedControl, out cursorToApply);
+						OriginalCursorForControl.Remove(_historyEntry.AssociatedControl);
 					}
 				}
 			}
