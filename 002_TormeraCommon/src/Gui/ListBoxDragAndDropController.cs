@@ -233,20 +233,20 @@ namespace Tormera.Common.Gui
                         if (e.Data.GetDataPresent((typeof (ListMoveDataObject))))
                         {
                             // Get the ListMoveDataObject from the event
-                            var objData = e.Data.GetData(typeof (ListMoveDataObject)) as ListMoveDataObject;
+                            var dragData = e.Data.GetData(typeof (ListMoveDataObject)) as ListMoveDataObject;
                             // Get the sender (the listbox) and the index into the list.
                             ListBox currentListBox = (ListBox) sender;
                             // e.X and e.Y are screen coordinates, so they are converted to client
                             // coordinates before hit-testing; a drop below the last item gives -1.
                             int newIndex = currentListBox.IndexFromPoint(currentListBox.PointToClient((new Point(e.X, e.Y))));
                             // Find where this object came from.
-                            int oldIndex = objData.SourceList.IndexOf(objData.Entry);
+                            int oldIndex = dragData.SourceList.IndexOf(dragData.Entry);
                             // This is a reference comparison: within the same list the drop is a
                             // reorder, and from another controller's list it is a move between
                             // lists.
-                            bool sameSource = objData.SourceList == monitoredList;
+                            bool sameSource = dragData.SourceList == monitoredList;
 
-                            logger.DebugFormat(System.Globalization.CultureInfo.InvariantCulture, "Dropping data {0} into list {1} at position {2} (was position {3} in list {4}).", objData.Entry, monitoredList.ListName, newIndex, oldIndex, objData.SourceList.ListName);
+                            logger.DebugFormat(System.Globalization.CultureInfo.InvariantCulture, "Dropping data {0} into list {1} at position {2} (was position {3} in list {4}).", dragData.Entry, monitoredList.ListName, newIndex, oldIndex, dragData.SourceList.ListName);
                             StackTrace st = new StackTrace(true);
                             logger.Debug(st.ToString());
 
@@ -259,16 +259,16 @@ namespace Tormera.Common.Gui
                             {
                                 // The entry is removed before it is inserted. For [A,B,C,D,E],
                                 // dropping B on index 3 gives [A,C,D,B,E], so B lands after D.
-                                objData.SourceList.Remove(objData.Entry);
+                                dragData.SourceList.Remove(dragData.Entry);
                                 // -1 means the drop fell below the last item, so the entry is
                                 // appended.
                                 if (newIndex > -1)
-                                    monitoredList.Insert(newIndex, objData.Entry);
+                                    monitoredList.Insert(newIndex, dragData.Entry);
                                 else
-                                    monitoredList.Add(objData.Entry);
+                                    monitoredList.Add(dragData.Entry);
                                 // Selecting the moved entry keeps it highlighted at its new
                                 // position.
-                                listBox.SelectedItem = objData.Entry;
+                                listBox.SelectedItem = dragData.Entry;
                             }
                         }
                     }
