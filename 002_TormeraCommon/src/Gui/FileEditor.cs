@@ -52,7 +52,7 @@ namespace Tormera.Common.Gui
 
         internal static string ShowFileDialog(string filter, string initialName)
         {
-            ILog _logger = LogManager.GetLogger(typeof(FileEditor));
+            ILog logger = LogManager.GetLogger(typeof(FileEditor));
 
             // Cancel returns the name as it was given.
             var returnText = initialName;
@@ -69,7 +69,7 @@ namespace Tormera.Common.Gui
             // so values round-trip.
             if (!Path.IsPathRooted(initialName))
             {
-                _logger.DebugFormat("Path '{0}' is not rooted. Attempting to resolve full path using base path '{1}'.", initialName, standardFolderPath);
+                logger.DebugFormat("Path '{0}' is not rooted. Attempting to resolve full path using base path '{1}'.", initialName, standardFolderPath);
                 initialName = Path.GetFullPath(Path.Combine(standardFolderPath, initialName ?? string.Empty));
             }
             dialog.InitialDirectory = Path.GetDirectoryName(initialName);
