@@ -53,9 +53,9 @@ namespace Tormera.Common.Gui
 								{
 								var childPreferredSize = c.GetPreferredSize(proposedSize);
 								_logger.DebugFormat("Ideal size for child control {0} is {1}", c.Name, childPreferredSize);
-								var chilHeight = Padding.Vertical + childPreferredSize.Height;
-								if (s.Height < chilHeight)
-									s.Height = chilHeight;
+								var childHeight = Padding.Vertical + childPreferredSize.Height;
+								if (s.Height < childHeight)
+									s.Height = childHeight;
 								s.Width += childPreferredSize.Width + GuiConstants.SmallVerticalSpacing;
 								return s;
 							});

@@ -40,7 +40,7 @@ namespace Tormera.Common.Gui
                 var source = Enum.GetValues(_enumeration)
                     .Cast<Enum>()
                     .Select(entry => new { entry, description = converter.GetEnumDescriptionFromResource(entry) })
-                    .Select(a => new DictionaryEntry(a.description, a.entry))
+                    .Select(pair => new DictionaryEntry(pair.description, pair.entry))
                     .ToList();
                 
                 // Each item is a DictionaryEntry whose Key is the localized description and whose
