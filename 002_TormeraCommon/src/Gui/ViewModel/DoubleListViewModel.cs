@@ -100,9 +100,9 @@ namespace Tormera.Common.Gui.ViewModel
         {
             // Copies every entry across before clearing, so the source list is not changed while
             // it is being walked.
-            foreach (object obj in LeftList)
+            foreach (object entry in LeftList)
             {
-                RightList.Add(obj);
+                RightList.Add(entry);
             }
 
             LeftList.Clear();
@@ -125,9 +125,9 @@ namespace Tormera.Common.Gui.ViewModel
         {
             // Copies every entry across before clearing, so the source list is not changed while
             // it is being walked.
-            foreach (object obj in RightList)
+            foreach (object entry in RightList)
             {
-                LeftList.Add(obj);
+                LeftList.Add(entry);
             }
 
             RightList.Clear();
