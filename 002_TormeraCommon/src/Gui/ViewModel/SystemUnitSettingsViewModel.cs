@@ -78,18 +78,18 @@ namespace Tormera.Common.Gui.ViewModel
                 if (SetField(ref _weight, value))
                 {
                     _propertyService.SetValue("Weight", value);
-                    var speedUnitString = _weight.ToString();
+                    var weightUnitString = _weight.ToString();
 
                     // Weight matching ignores case, unlike length and speed, and it sets both the
                     // net and the gross defaults.
                     WeightConverterParameter.ApplicationDefaults =
                         WeightConverterParameter.WeightOptions.FirstOrDefault(p =>
-                            string.Equals(p.Key, speedUnitString, StringComparison.OrdinalIgnoreCase)) ??
+                            string.Equals(p.Key, weightUnitString, StringComparison.OrdinalIgnoreCase)) ??
                         WeightConverterParameter.WeightOptions.First();
 
                     WeightConverterParameter.ApplicationGrossDefaults =
                         WeightConverterParameter.GrossWeightOptions.FirstOrDefault(p =>
-                            string.Equals(p.Key, speedUnitString, StringComparison.OrdinalIgnoreCase)) ??
+                            string.Equals(p.Key, weightUnitString, StringComparison.OrdinalIgnoreCase)) ??
                         WeightConverterParameter.GrossWeightOptions.First();
                 }
             }
