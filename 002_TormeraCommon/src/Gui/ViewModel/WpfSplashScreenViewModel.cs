@@ -18,12 +18,12 @@ namespace Tormera.Common.Gui.ViewModel
         public WpfSplashScreenViewModel()
         {
             // Get the version and copyright
-            var assy = System.Reflection.Assembly.GetEntryAssembly();
+            var entryAssembly = System.Reflection.Assembly.GetEntryAssembly();
 
-            if (assy != null)
+            if (entryAssembly != null)
             {
-                ProductVersion = "V" + assy.GetVersionString(3);
-                Copyright = assy.GetCopyrightString();
+                ProductVersion = "V" + entryAssembly.GetVersionString(3);
+                Copyright = entryAssembly.GetCopyrightString();
             }
             BackgroundImage = Resources.DefaultSplashScreen.ToImageSource();
         }
