@@ -180,9 +180,9 @@ namespace Tormera.Common.Gui.ViewModel
         {
             if (vm == null) return;
             vm.SelectedItemsText = String.Join(",",
-                from s in vm.SelectedItems
-                let wrapper = s.Item?.ToString()
-                select string.IsNullOrEmpty(wrapper) ? string.Empty : Resources.ResourceManager.GetString(wrapper, CultureInfo.CurrentCulture) ?? wrapper);
+                from selectedItem in vm.SelectedItems
+                let itemText = selectedItem.Item?.ToString()
+                select string.IsNullOrEmpty(itemText) ? string.Empty : Resources.ResourceManager.GetString(itemText, CultureInfo.CurrentCulture) ?? itemText);
         }
 
         public static void CountSelectedItems(ICheckedComboBoxViewModel vm)
