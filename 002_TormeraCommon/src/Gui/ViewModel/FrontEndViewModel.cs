@@ -12,7 +12,7 @@ namespace Tormera.Common.Gui.ViewModel
     /// </summary>
     public class FrontEndViewModel : NotifyPropertyChangedBase
     {
-        private object _dataContext = "Original value";
+        private object _mainAreaDataContext = "Original value";
         private List<IToolDetails> _tools;
         private string _title;
 
@@ -23,11 +23,11 @@ namespace Tormera.Common.Gui.ViewModel
         public FrontEndViewModel() : this(new NavigationViewModel(), new DualProgressWithCancelViewModel())
         {
             MainAreaDataContext = "Original Content";
-            MenuDetails one = new MenuDetails("menu1", "Menu 1",
+            MenuDetails sampleMenu = new MenuDetails("menu1", "Menu 1",
                 new RelayCommand(o => { }, null), null);
-            one.AddChild(new MenuDetails("menu1child1", "Child 1 a",
+            sampleMenu.AddChild(new MenuDetails("menu1child1", "Child 1 a",
                 new RelayCommand(o => { }, null), null));
-            TopLevelMenuItems.Add(one);
+            TopLevelMenuItems.Add(sampleMenu);
         }
 
         public FrontEndViewModel(NavigationViewModel navigation, DualProgressWithCancelViewModel mainProgress)
@@ -49,8 +49,8 @@ namespace Tormera.Common.Gui.ViewModel
 
         public object MainAreaDataContext
         {
-            get => _dataContext;
-            set => SetField(ref _dataContext, value);
+            get => _mainAreaDataContext;
+            set => SetField(ref _mainAreaDataContext, value);
         }
 
         public List<IToolDetails> Tools
