@@ -209,8 +209,7 @@ namespace Tormera.Common.Gui.ViewModel
         {
             var options = OptionBuilder.GetValuesFromEnumeration(resourceManager, shouldInclude);
             // The internal constructor enumerates the deferred query once, in enum order.
-            OptionSet<TEnumeration> optionSet = new OptionSet<TEnumeration>(options);
-            return optionSet;
+            return new OptionSet<TEnumeration>(options);
         }
     }
 
