@@ -42,7 +42,7 @@ namespace Tormera.Common.Gui.ViewModel
                 // [B, A].
                 if (SetField(ref _currentLocation, value))
                 {
-                    // Only record unique entries
+                    // Only record non-blank entries
                     if (!string.IsNullOrWhiteSpace(oldLocation))
                     {
                         _history.Insert(0, oldLocation);
