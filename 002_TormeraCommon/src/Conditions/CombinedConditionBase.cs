@@ -75,8 +75,7 @@ namespace Tormera.Common.Conditions
                 CombinedValue = false;
                 RaiseValueChanged();
             }
-            var countRemoved = Conditions.RemoveAll(p => true);
-            return countRemoved;
+            return Conditions.RemoveAll(p => true);
         }
 
         public event EventHandler ValueChanged;
