@@ -44,7 +44,7 @@ namespace Tormera.Common.Conversion
             // depend on user locale.
             string stringConversionFactorOrEmpty =  Resources.GetString(conversionFactorKey, CultureInfo.InvariantCulture);
 
-            decimal result;
+            decimal conversionFactor;
 
             // A missing or empty factor is reported with the key it looked for, which makes it
             // easy to add the resource.
@@ -56,8 +56,8 @@ namespace Tormera.Common.Conversion
 
             // Conversion is a single multiplication with no offset term. Every unit pair therefore
             // needs its own resource entry in each direction.
-            result = decimal.Parse(stringConversionFactorOrEmpty, CultureInfo.InvariantCulture);
-            return originalValue * result;
+            conversionFactor = decimal.Parse(stringConversionFactorOrEmpty, CultureInfo.InvariantCulture);
+            return originalValue * conversionFactor;
         }
 
         public virtual decimal Parse(string input)
@@ -116,20 +116,20 @@ namespace Tormera.Common.Conversion
             // the internal and external units as arguments.
             if (!unitMatchFound)
             {
-                String s = null;
+                String unsupportedFormat = null;
                 try
                 {
-                    s = UnitsBaseText.Unsupported;
+                    unsupportedFormat = UnitsBaseText.Unsupported;
                 }
                 catch (MissingManifestResourceException)
                 {
                     // Nop - the original exception handling is more appropriate
                 }
-                if (string.IsNullOrEmpty(s))
+                if (string.IsNullOrEmpty(unsupportedFormat))
                 {
-                    s = UnitsBaseText.Unsupported;
+                    unsupportedFormat = UnitsBaseText.Unsupported;
                 }
-                throw new InvalidOperationException(string.Format(CultureInfo.CurrentCulture, s,
+                throw new InvalidOperationException(string.Format(CultureInfo.CurrentCulture, unsupportedFormat,
                     DefaultInternalUnit, DefaultExternalUnit));
             }
 
@@ -177,15 +177,15 @@ namespace Tormera.Common.Conversion
         /// A negative argument falls back to DefaultDecimals. If that is negative too, the value is
         /// returned unrounded.
         /// </summary>
-        protected decimal RoundToSpecifiedDecimalPlacesOrDefault(decimal d, int decimals = -1)
+        protected decimal RoundToSpecifiedDecimalPlacesOrDefault(decimal value, int decimals = -1)
         {
             if(decimals < 0)
                 decimals = DefaultDecimals;
             if (decimals >= 0)
             {
-                d = decimal.Round(d, decimals);
+                value = decimal.Round(value, decimals);
             }
-            return d;
+            return value;
         }
 
         #endregion
