@@ -77,11 +77,9 @@ namespace Tormera.Common.Conversion { [Obsolete("Using the LengthConverter with 
             // example, 1000 mm in feet is about 3.28, which shows as 3.3.
             converted = RoundToSpecifiedDecimalPlacesOrDefault(converted, decimals);
 
-            string returnString = includeUnits
+            return includeUnits
                 ? ToString(converted, DefaultExternalUnit.ToString())
                 : converted.ToString(CultureInfo.CurrentCulture);
-
-            return returnString;
         }
 
         #endregion

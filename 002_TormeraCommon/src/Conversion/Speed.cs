@@ -56,11 +56,9 @@ namespace Tormera.Common.Conversion
             converted = RoundToSpecifiedDecimalPlacesOrDefault(converted, decimals);
 
             // With units, the resource named after the external unit supplies the format string.
-            string returnString = includeUnits
+            return includeUnits
                 ? ToString(converted, DefaultExternalUnit.ToString())
                 : converted.ToString(CultureInfo.CurrentCulture);
-
-            return returnString;
         }
 
         #endregion

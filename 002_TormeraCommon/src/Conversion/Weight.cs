@@ -51,11 +51,9 @@ namespace Tormera.Common.Conversion
             }
             converted = RoundToSpecifiedDecimalPlacesOrDefault(converted, decimals);
 
-            string returnString = includeUnits 
+            return includeUnits 
                 ? ToString(converted, DefaultExternalUnit.ToString()) 
                 : converted.ToString(CultureInfo.CurrentCulture);
-
-            return returnString; 
         }
 
         #endregion
