@@ -12,8 +12,7 @@ namespace Tormera.Common.Converters
             // The value must be a boxed double. An int or null throws.
             var val = (double) value;
             // This always makes a Pixel length, never Star or Auto.
-            var result = new GridLength(val);
-            return result;
+            return new GridLength(val);
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)

@@ -24,9 +24,7 @@ namespace Tormera.Common.Converters
         {
             get
             {
-                var value = GetValue(DefaultConverterParameterProperty);
-                var speedValue = (SpeedConverterParameter)value;
-                return speedValue;
+                return (SpeedConverterParameter)GetValue(DefaultConverterParameterProperty);
             }
             set
             {
