@@ -16,9 +16,9 @@ namespace Tormera.Common.Converters
             bool state;
 
             // A null or non-bool value gives null before the target type is checked.
-            if (value is bool state1)
+            if (value is bool boolValue)
             {
-                state = state1;
+                state = boolValue;
             }
             else
             {
