@@ -29,24 +29,24 @@ namespace Tormera.Common.Converters
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
 
-            var s = (string)value;
+            var text = (string)value;
             var isNegative = false;
-            if (!string.IsNullOrEmpty(s))
+            if (!string.IsNullOrEmpty(text))
             {
-                switch (s[s.Length - 1])
+                switch (text[text.Length - 1])
                 {
                     case 'N':
                         // This drops the letter and any space before it, so "12.5 N" and "12.5N"
                         // become "12.5".
-                        s = s.Substring(0, s.Length - 1).Trim();
+                        text = text.Substring(0, text.Length - 1).Trim();
                         break;
                     case 'S':
-                        s = s.Substring(0, s.Length - 1).Trim();
+                        text = text.Substring(0, text.Length - 1).Trim();
                         isNegative = true;
                         break;
                 }
                 // This parses with CurrentCulture, the culture Convert formats with.
-                if (double.TryParse(s, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.CurrentCulture, out double result))
+                if (double.TryParse(text, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.CurrentCulture, out double result))
                 {
                     if (isNegative)
                     {

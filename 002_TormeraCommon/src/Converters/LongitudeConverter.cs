@@ -31,22 +31,22 @@ namespace Tormera.Common.Converters
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
 
-            var s = (string)value;
+            var text = (string)value;
             var isNegative = false;
-            if (!string.IsNullOrEmpty(s))
+            if (!string.IsNullOrEmpty(text))
             {
-                switch (s[s.Length - 1])
+                switch (text[text.Length - 1])
                 {
                     case 'E':
                         // This drops the suffix letter and any space before it before parsing.
-                        s = s.Substring(0, s.Length - 1).Trim();
+                        text = text.Substring(0, text.Length - 1).Trim();
                         break;
                     case 'W':
-                        s = s.Substring(0, s.Length - 1).Trim();
+                        text = text.Substring(0, text.Length - 1).Trim();
                         isNegative = true;
                         break;
                 }
-            if (double.TryParse(s, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.CurrentCulture, out double result))
+            if (double.TryParse(text, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.CurrentCulture, out double result))
             {
                 if (isNegative)
                 {
