@@ -21,7 +21,7 @@ namespace Tormera.Common.Commands
         }
 
         #endregion
-        #region IModuleMenuCommand Members
+        #region IWpfUiCommand Members
 
         public override string Text
         {
