@@ -47,8 +47,8 @@ namespace Tormera.Common.Help
             // Providers always go to the custom list, even for exact locations, so a simple entry
             // for the same location takes precedence.
             IHelpLookup lookup = _matchStart
-                                     ? (IHelpLookup)new MatchLocationStart(_location, provider)
-                                     : (IHelpLookup)new MatchLocation(_location, provider);
+                                     ? new MatchLocationStart(_location, provider)
+                                     : new MatchLocation(_location, provider);
             _help.AddCustomLookup(lookup);
         }
     }

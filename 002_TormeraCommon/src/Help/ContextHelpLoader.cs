@@ -30,7 +30,7 @@ namespace Tormera.Common.Help
             help.Navigator = navigateUsing;
 
             var addInList = from addIn in Container.GetAllInstances<IContextHelpRegistration>()
-                            select (IContextHelpRegistration)addIn;
+                            select addIn;
 
             var total = addInList.Count();
             var completed = 0;
