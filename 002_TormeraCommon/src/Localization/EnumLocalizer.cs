@@ -93,8 +93,7 @@ namespace Tormera.Common.Localization
                 var selected = new List<string>();
                 var values = Enum.GetValues( typeof( TEnum ));
                 
-                foreach( TEnum t in values ) {
-                    var flag = t;
+                foreach( TEnum flag in values ) {
                     // Multi-bit members and zero are skipped, so only single bits give names;
                     // "Read | Write" becomes "Read, Write".
                     if( !IsSingleFlag( flag ) ) {
