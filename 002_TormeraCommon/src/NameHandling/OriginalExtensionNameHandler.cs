@@ -20,8 +20,7 @@ namespace Tormera.Common.NameHandling
         {
             // Throws if "File" is missing. The result keeps its leading period, and a file without
             // an extension gives an empty string.
-            var extension = Path.GetExtension(parameters.GetValue("File").ToString());
-            return extension;
+            return Path.GetExtension(parameters.GetValue("File").ToString());
         }
     }
 }

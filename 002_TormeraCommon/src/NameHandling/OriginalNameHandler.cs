@@ -15,8 +15,7 @@ namespace Tormera.Common.NameHandling
         /// </summary>
         protected override string LocalFileName(IParameterResolver parameters)
         {
-            string fileName = Path.GetFileName(parameters.GetValue("File").ToString());
-            return fileName;
+            return Path.GetFileName(parameters.GetValue("File").ToString());
         }
 
         public OriginalNameHandler() : base(null)

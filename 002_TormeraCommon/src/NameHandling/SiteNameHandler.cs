@@ -19,8 +19,7 @@ namespace Tormera.Common.NameHandling
 		protected override string LocalFileName(IParameterResolver parameters)
 		{
             // Throws if "DeviceId1" is missing, because ToString is called on the value directly.
-            string deviceId = parameters.GetValue("DeviceId1").ToString();
-		    return deviceId;
+            return parameters.GetValue("DeviceId1").ToString();
 		}
 	}
 }
