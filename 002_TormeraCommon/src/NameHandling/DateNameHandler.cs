@@ -45,13 +45,13 @@ namespace Tormera.Common.NameHandling
         {
             // Throws if "DateStarted" cannot be converted to a date; that failure happens before
             // the try block and is not logged.
-            DateTime tempTime = Convert.ToDateTime( parameters.GetValue( "DateStarted" ), CultureInfo.InvariantCulture );
+            DateTime dateStarted = Convert.ToDateTime( parameters.GetValue( "DateStarted" ), CultureInfo.InvariantCulture );
             string localName;
 
             try {
                 // Format errors are logged and then rethrown, so the caller still sees the
                 // failure.
-                localName = string.Format( CultureInfo.InvariantCulture, dateFormat, tempTime );
+                localName = string.Format( CultureInfo.InvariantCulture, dateFormat, dateStarted );
             } catch( Exception e ){
                 logger.Error( "Caught exception generating local file name.", e );
                 throw;
@@ -69,8 +69,8 @@ namespace Tormera.Common.NameHandling
             // Adds the format comparison to the base check of type and separator setting.
             bool result = base.IsEquivalentTo( handler );
 
-            if( handler is DateNameHandler dateHanlder ) {
-                if( Format != dateHanlder.Format ) {
+            if( handler is DateNameHandler dateHandler ) {
+                if( Format != dateHandler.Format ) {
                     result = false;
                 }
             }

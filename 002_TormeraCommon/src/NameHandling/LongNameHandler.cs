@@ -40,12 +40,12 @@ namespace Tormera.Common.NameHandling
 			// The file name will be something like [site]_[station]_[MMddHHmm] with the original extension optionally appended
 			string deviceId = parameters.GetValue("DeviceId1").ToString();
 			// Throws if "DeviceId2" is missing, because ToString is called on the value directly.
-			string sensor = parameters.GetValue("DeviceId2").ToString();
+			string stationId = parameters.GetValue("DeviceId2").ToString();
 			object date = parameters.GetValue("DateStarted");
-			DateTime tempTime = Convert.ToDateTime( date, CultureInfo.InvariantCulture );
+			DateTime dateStarted = Convert.ToDateTime( date, CultureInfo.InvariantCulture );
 
 			string fileName = string.Format( CultureInfo.InvariantCulture, "{0}_{1}_{2,2:MM}{2,2:dd}{2,2:HH}{2,2:mm}",
-				deviceId, sensor, tempTime );
+				deviceId, stationId, dateStarted );
 
 			if( OriginalExtension ) {
 				// Path.GetExtension keeps the period, so ".TSF" is appended as is.
