@@ -25,9 +25,9 @@ namespace Tormera.Common.Metadata
         private readonly FilePath _command;
         private readonly ILogger _logger = Tormera.Core.Logging.GetLogger(typeof(CommandLineMetadataProvider));
 
-        public CommandLineMetadataProvider(string s)
+        public CommandLineMetadataProvider(string command)
         {
-            _command = new FilePath(s);
+            _command = new FilePath(command);
         }
 
         #region IMetadataProvider implementation

@@ -28,9 +28,9 @@ namespace Tormera.Common.Metadata
             // A missing "MetadataProviders" section gives no command providers, only the default
             // one.
             var providers = Tormera.Core.Configuration.Current.GetSection("MetadataProviders").Get<IList<string>>() ?? Array.Empty<string>();
-            foreach (string s in providers)
+            foreach (string command in providers)
             {
-                _innerProviders.Add(new CommandLineMetadataProvider(s));
+                _innerProviders.Add(new CommandLineMetadataProvider(command));
             }
             _logger.Debug($"Created instance with {_innerProviders.Count} inner providers.");
         }
@@ -43,16 +43,15 @@ namespace Tormera.Common.Metadata
 
         public JObject GetUpdatedMetadata(JObject initialMetadata)
         {
-            JObject finalMetadata;
-            finalMetadata = initialMetadata;
-            foreach (IMetadataProvider p in _innerProviders)
+            JObject finalMetadata = initialMetadata;
+            foreach (IMetadataProvider provider in _innerProviders)
             {
                 try
                 {
-                    _logger.Debug($"Querying metadata provider {p}");
+                    _logger.Debug($"Querying metadata provider {provider}");
                     // If a provider throws, the last good metadata is kept and the next provider
                     // continues from it.
-                    finalMetadata = p.GetUpdatedMetadata(finalMetadata);
+                    finalMetadata = provider.GetUpdatedMetadata(finalMetadata);
                 }
                 catch (Exception ex)
                 {
