@@ -118,8 +118,7 @@ namespace Tormera.Common.Services
             {
                 // SingleOrDefault throws if two rows share a key; the assigned id normally
                 // prevents that.
-                var property = session.Query<IProperty>().SingleOrDefault(possibleProperty => possibleProperty.Key == parameterName);
-                return property;
+                return session.Query<IProperty>().SingleOrDefault(possibleProperty => possibleProperty.Key == parameterName);
             }
         }
 
