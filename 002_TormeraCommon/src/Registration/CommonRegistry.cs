@@ -129,7 +129,7 @@ public class CommonRegistry : Registry
         // The dialog service is a singleton, so the dialog registrations run once, on first
         // resolve.
         ForSingletonOf<IDialogService>().Use<DialogService>()
-            .OnCreation((c, i) => RegisterKnownDialogs(c, i));
+            .OnCreation((context, dialogService) => RegisterKnownDialogs(context, dialogService));
 
         ForSingletonOf<GuiAddInSubjectWpfShim>();
         For<IStreamHelper>().Use<StreamHelper>();
